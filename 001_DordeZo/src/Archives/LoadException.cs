@@ -1,0 +1,17 @@
+namespace Archives
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Load failure. The two-argument form keeps the underlying cause as InnerException.
+    /// </summary>
+    public class LoadException: Exception
+    {
+        public LoadException(string message)
+            : base(message) { }
+        
+        public LoadException(string message, Exception innerException)
+            : base(message, innerException) { }
+    }
+}
