@@ -121,7 +121,7 @@ public static class ArchiveLoader
         {
             try
             {
-                imageInfo = ImageInfoReader.ReadImageInfo(metadataEntry.Data.Span);
+                imageInfo = ImageInfoReader.ReadImageInfo(metadataEntry.Payload.Span);
             }
             catch
             {
@@ -134,7 +134,7 @@ public static class ArchiveLoader
         bool fromDescriptor = false;
         if (descriptorEntry != null)
         {
-            header = HeaderDecoder.Decode(descriptorEntry.Data.Span, out headerText);
+            header = HeaderDecoder.Decode(descriptorEntry.Payload.Span, out headerText);
         }
         Dictionary<int, ChunkInfo> chunks;
         if (header != null)
@@ -338,7 +338,7 @@ public static class ArchiveLoader
             ContainerFile container;
             try
             {
-                container = ContainerParser.ParseContainer(item.Data.Span);
+                container = ContainerParser.ParseContainer(item.Payload.Span);
             }
             catch
             {
@@ -453,7 +453,7 @@ public static class ArchiveLoader
                 continue;
             }
             string ctx = Path.GetExtension(entry.GetName()).ToLowerInvariant();
-            if (!SupportedExtensions.Contains(ctx) || entry.Data.Length == 0)
+            if (!SupportedExtensions.Contains(ctx) || entry.Payload.Length == 0)
             {
                 continue;
             }
@@ -461,7 +461,7 @@ public static class ArchiveLoader
             int? code;
             if (!byName.HasValue)
             {
-                int? bySize = MatchBySize(entry.Data.Length, codesBySize, used);
+                int? bySize = MatchBySize(entry.Payload.Length, codesBySize, used);
                 code = (bySize.HasValue ? bySize : ParseCodeFromName(entry.GetName()));
             }
             else
@@ -478,7 +478,7 @@ public static class ArchiveLoader
             }
             used.Add(code.Value);
             variants.TryGetValue(entry.GetName(), out var variant);
-            list.Add(new Candidate(code.Value, entry.GetName(), entry.Data.Length, entry.Data, entry.SourcePath, variant));
+            list.Add(new Candidate(code.Value, entry.GetName(), entry.Payload.Length, entry.Payload, entry.Origin, variant));
         }
         list.Sort((Candidate left, Candidate right) => left.GetCode().CompareTo(right.GetCode()));
         return list;
@@ -494,7 +494,7 @@ public static class ArchiveLoader
                 continue;
             }
             string ctx = Path.GetExtension(item.GetName()).ToLowerInvariant();
-            if (SupportedExtensions.Contains(ctx) && BinaryHeaderReader.TryParse(item.Data.Span, out var info))
+            if (SupportedExtensions.Contains(ctx) && BinaryHeaderReader.TryParse(item.Payload.Span, out var info))
             {
                 dictionary[item.GetName()] = info;
             }
@@ -541,7 +541,7 @@ public static class ArchiveLoader
         List<string> list =
         [
             containerEntry.GetName(),
-            containerEntry.SourcePath ?? StringCache.CachedString583()
+            containerEntry.Origin ?? StringCache.CachedString583()
         ];
         foreach (ArchiveEntry item in entries)
         {
@@ -630,7 +630,7 @@ public static class ArchiveLoader
         string[] array =
         [
             entry.GetName(),
-            Path.GetFileName(entry.SourcePath ?? StringCache.CachedString583())
+            Path.GetFileName(entry.Origin ?? StringCache.CachedString583())
         ];
         foreach (string text in array)
         {
@@ -655,6 +655,6 @@ public static class ArchiveLoader
 
     private static uint ReadWord(ContainerEntry entry)
     {
-        return (uint)entry.GetHighByte() << 24 | (uint)entry.GetValue() << 16 | (uint)entry.GetMidByte() << 8 | entry.GetLowByte();
+        return entry.PackedValue();
     }
 }

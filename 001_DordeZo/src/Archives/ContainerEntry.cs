@@ -42,6 +42,19 @@ namespace Archives
         
         public byte GetByte5()
             => byte5;
+
+        /// <summary>
+        /// Byte 0 is the record kind, byte 1 its sequence and byte 3 its single-byte value, which
+        /// is also the second byte of PackedValue.
+        /// </summary>
+        public int GetKind()
+            => byte0;
+
+        public byte GetSequence()
+            => byte1;
+
+        public byte GetValue()
+            => byte3;
         
         public ReadOnlyMemory<byte> GetPairBytes()
             => pairBytes;

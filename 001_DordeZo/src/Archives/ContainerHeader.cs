@@ -46,6 +46,14 @@ namespace Archives
         public uint DWord18() => BinaryPrimitives.ReadUInt32BigEndian(bytes.AsSpan(18));
         public ushort Word22() => BinaryPrimitives.ReadUInt16BigEndian(bytes.AsSpan(22));
         /// <summary>
+        /// Named roles: slot count = Word2, code = DWord4, option count = Byte8, section offset =
+        /// Word12 (0 means absent).
+        /// </summary>
+        public ushort GetSlotCount() => Word2();
+        public uint GetCode() => DWord4();
+        public byte GetOptionCount() => Byte8();
+        public ushort GetSectionOffset() => Word12();
+        /// <summary>
         /// Covers the same two bytes as Byte10 and Byte11, high byte first: 0x12 and 0x34 read as
         /// 0x1234.
         /// </summary>

@@ -19,7 +19,7 @@ public static class ContainerParser
             throw new ContainerException(StringCache.dom());
 
         ContainerHeader header = new ContainerHeader(data);
-        int sectionOffset = header.are();
+        int sectionOffset = header.GetSectionOffset();
 
         // A nonzero section offset inside the header would make entries overlap it, so only zero
         // (meaning absent) or values of at least 24 are accepted.
@@ -48,16 +48,16 @@ public static class ContainerParser
     }
 
     /// <summary>
-    /// Finds the first single-length entry code other than 0 or 255, optionally limited to the preferred codes.
+    /// Finds the first kind-1 entry code other than 0 or 255, optionally limited to the preferred codes.
     /// </summary>
     public static byte? FindPreferredCode(ContainerFile dat, IReadOnlySet<byte>? preferredCodes = null)
     {
-        foreach (ContainerEntry entry in dat.asw())
+        foreach (ContainerEntry entry in dat.GetEntries())
         {
-            // Only entries whose length field is exactly 1 count as single-byte codes; 0x00 and
+            // Only entries of kind 1 count as single-byte codes; 0x00 and
             // 0xFF are skipped as fillers.
-            if (entry.arx() != 1) continue;
-            byte code = entry.ary();
+            if (entry.GetKind() != 1) continue;
+            byte code = entry.GetValue();
             if (code == 0x00 || code == 0xFF) continue;
             // A null set accepts any code; otherwise entries are still taken in file order, not in
             // the set's order.
@@ -77,7 +77,7 @@ public static class ContainerParser
         int pos = HeaderSize;
 
         // A trailing partial entry shorter than 16 bytes is ignored rather than read.
-        while (pos + EntrySize <= endOffset)
+        while (pos + EntrySize <= Math.Min(endOffset, data.Length))
         {
             var slice = data[pos..];
             entries.Add(new ContainerEntry(slice));

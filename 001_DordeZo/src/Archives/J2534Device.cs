@@ -40,6 +40,12 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
 
     public uint GetDestinationId() => _destinationId;
 
+    public uint RxId => _sourceId;
+
+    public uint TxId => _destinationId;
+
+    public ChannelState ApiVersion => _deviceState;
+
     private byte[] _normalMask = new byte[4];
     private byte[] _normalPattern = new byte[4];
     private byte[] _flowControlMask = new byte[4];
@@ -152,7 +158,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
             else
             {
                 _deviceState = ChannelState.Unknown;
-                _logger.LogWarning(StringCache.ReadVersionFailedLogMessage(), versionResult.Error);
+                _logger.LogWarning(StringCache.ReadVersionFailedLogMessage(), versionResult.Code);
             }
         }
         return rc == ReturnCode.NoError ? J2534Result<uint>.Success(deviceId) : J2534Result<uint>.Failure(rc);
@@ -324,7 +330,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     public CallResult StartMsgFilter(uint channelId, ProtocolId protocol, TxFlags flags)
     {
         var result = StartMsgFilterInternal(channelId, protocol, flags);
-        return result.IsSuccess ? CallResult.Success() : CallResult.Failure(result.Error);
+        return result.IsSuccess ? CallResult.Success() : CallResult.Failure(result.Code);
     }
 
     public J2534Result<uint> StartMsgFilterEx(uint channelId, ProtocolId protocol, TxFlags flags)
@@ -340,7 +346,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         {
             var compactResult = StartMsgFilterWithSize(channelId, protocol, flags, _normalFilterSize);
             if (compactResult.IsSuccess) return compactResult;
-            _logger.LogWarning(StringCache.CompactFilterFailedLogMessage(), compactResult.Error);
+            _logger.LogWarning(StringCache.CompactFilterFailedLogMessage(), compactResult.Code);
         }
 
         return StartMsgFilterWithSize(channelId, protocol, flags, 4);
@@ -428,7 +434,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// <summary>
     /// Returns 0 on failure after logging a warning, so 0 V and an error look the same here.
     /// </summary>
-    public double ReadVBatt(uint channelId) { var r = ReadVBattResult(channelId); if (!r.IsSuccess) _logger.LogWarning(StringCache.ReadVBattFailedLogMessage(), r.Error); return r.IsSuccess ? r.Value : 0; }
+    public double ReadVBatt(uint channelId) { var r = ReadVBattResult(channelId); if (!r.IsSuccess) _logger.LogWarning(StringCache.ReadVBattFailedLogMessage(), r.Code); return r.IsSuccess ? r.Value : 0; }
 
     /// <summary>
     /// 3 is the J2534 READ_VBATT ioctl. The driver writes millivolts into mv; for example, 12600

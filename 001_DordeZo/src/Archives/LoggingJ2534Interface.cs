@@ -44,7 +44,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         if (result.IsSuccess)
             _logger.LogInformation("Opened successfully, DevId={DevId}", result.Value);
         else
-            _logger.LogWarning("Failed to open: {Error}", result.ErrorCode);
+            _logger.LogWarning("Failed to open: {Error}", result.Code);
             
         return result;
     }
@@ -86,7 +86,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         if (result.IsSuccess)
             _logger.LogInformation("Connected: ChannelId={ChannelId}", result.Value);
         else
-            _logger.LogWarning("Connect failed: {Error}", result.ErrorCode);
+            _logger.LogWarning("Connect failed: {Error}", result.Code);
             
         return result;
     }
@@ -110,20 +110,20 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         J2534Result<PassThruMessage> result = _inner.ReadMsgs(channelId, protocol, numMsgs, timeout);
         
         // Decode message in debug mode
-        if (_logger.IsEnabled(LogLevel.Debug) && result.IsSuccess && result.Value.Bytes.Length > 0)
+        if (_logger.IsEnabled(LogLevel.Debug) && result.IsSuccess && result.Value.Data.Length > 0)
         {
             // BitConverter gives dash-separated pairs: bytes 62 F1 90 become "62-F1-90".
-            var bytes = result.Value.Bytes;
+            var bytes = result.Value.Data;
             string hex = BitConverter.ToString(bytes);
             string decoded = DecodeMessage(bytes);
             _logger.LogDebug("RX [Ch={ChannelId}, Timeout={Timeout}ms, Len={Length}]: {Hex} | {Decoded}",
                 channelId, timeout, bytes.Length, hex, decoded);
         }
-        else if (!result.IsSuccess && result.ErrorCode != ReturnCode.ERR_BUFFER_EMPTY && result.ErrorCode != ReturnCode.ERR_TIMEOUT)
+        else if (!result.IsSuccess && result.Code != ReturnCode.BufferEmpty && result.Code != ReturnCode.Timeout)
         {
             // Only log unexpected errors, not empty buffer/timeout which are normal
             _logger.LogWarning("ReadMsgs failed: Ch={ChannelId}, Timeout={Timeout}ms, Error={Error}",
-                channelId, timeout, result.ErrorCode);
+                channelId, timeout, result.Code);
         }
         
         return result;
@@ -135,10 +135,10 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
     public J2534Result<PassThruMessage> ReadMsgsRaw(uint channelId, ProtocolId protocol, uint numMsgs = 1, uint timeout = 100)
     {
         J2534Result<PassThruMessage> result = _inner.ReadMsgsRaw(channelId, protocol, numMsgs, timeout);
-        if (_logger.IsEnabled(LogLevel.Debug) && result.IsSuccess && result.Value.Bytes.Length > 0)
+        if (_logger.IsEnabled(LogLevel.Debug) && result.IsSuccess && result.Value.Data.Length > 0)
             _logger.LogDebug("RX RAW [Ch={ChannelId}, Len={Length}]: {Data}",
-                channelId, result.Value.Bytes.Length, 
-                BitConverter.ToString(result.Value.Bytes));
+                channelId, result.Value.Data.Length, 
+                BitConverter.ToString(result.Value.Data));
         return result;
     }
 
@@ -166,7 +166,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         // data even when Debug is off.
         if (!result.IsSuccess)
             _logger.LogWarning("WriteMsgs failed: {Error}, Data={Data}", 
-                result.ErrorCode, BitConverter.ToString(data.ToArray()));
+                result.Code, BitConverter.ToString(data.ToArray()));
                 
         return result;
     }
@@ -182,7 +182,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         
         CallResult result = _inner.WriteCommonMsgs(channelId, data, protocol, txFlags, timeout);
         if (!result.IsSuccess)
-            _logger.LogWarning("WriteCommonMsgs failed: {Error}", result.ErrorCode);
+            _logger.LogWarning("WriteCommonMsgs failed: {Error}", result.Code);
             
         return result;
     }
@@ -195,16 +195,16 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
     /// The returned FilterId is the handle needed later by StopPeriodicMsg, so it is logged to pair
     /// start and stop entries.
     /// </summary>
-    public J2534Result<(ReturnCode Status, uint FilterId)> StartPeriodicMsg(uint channelId, ReadOnlySpan<byte> data, ProtocolId protocol, TxFlags txFlags, uint timeInterval = 100)
+    public J2534Result<(ReturnCode MsgId, uint Id)> StartPeriodicMsg(uint channelId, ReadOnlySpan<byte> data, ProtocolId protocol, TxFlags txFlags, uint timeInterval = 100)
     {
         if (_logger.IsEnabled(LogLevel.Debug))
             _logger.LogDebug("StartPeriodic [Ch={ChannelId}, Interval={Interval}ms]: {Data}", 
                 channelId, timeInterval, BitConverter.ToString(data.ToArray()));
         
-        J2534Result<(ReturnCode Status, uint FilterId)> result = _inner.StartPeriodicMsg(channelId, data, protocol, txFlags, timeInterval);
+        J2534Result<(ReturnCode MsgId, uint Id)> result = _inner.StartPeriodicMsg(channelId, data, protocol, txFlags, timeInterval);
         
         if (result.IsSuccess)
-            _logger.LogDebug("Periodic started: Filter={FilterId}", result.Value.FilterId);
+            _logger.LogDebug("Periodic started: Filter={FilterId}", result.Value.Id);
             
         return result;
     }
@@ -239,7 +239,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         if (result.IsSuccess)
             _logger.LogDebug("Filter started: Id={FilterId}", result.Value);
         else
-            _logger.LogWarning("StartMsgFilterEx failed: {Error}", result.ErrorCode);
+            _logger.LogWarning("StartMsgFilterEx failed: {Error}", result.Code);
             
         return result;
     }
@@ -278,7 +278,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
          _logger.LogDebug("Ioctl [Ch={ChannelId}]: {ID}", channelId, ioctlId);
          CallResult result = _inner.Ioctl(channelId, ioctlId);
          if (!result.IsSuccess)
-             _logger.LogWarning("Ioctl Type failed: {Id} -> {Error}", ioctlId, result.ErrorCode);
+             _logger.LogWarning("Ioctl Type failed: {Id} -> {Error}", ioctlId, result.Code);
          return result;
     }
 
@@ -287,7 +287,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         _logger.LogDebug("IoctlSetConfig [Ch={ChannelId}]: {ID}={Value}", channelId, ioctlId, value);
         CallResult result = _inner.IoctlSetConfig(channelId, ioctlId, value);
         if (!result.IsSuccess)
-             _logger.LogWarning("Ioctl Set failed: {Id}={Value} -> {Error}", ioctlId, value, result.ErrorCode);
+             _logger.LogWarning("Ioctl Set failed: {Id}={Value} -> {Error}", ioctlId, value, result.Code);
         return result;
     }
 
@@ -308,7 +308,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         if (result.IsSuccess)
             _logger.LogDebug("ReadVBatt Success: {Voltage}V", result.Value);
         else
-             _logger.LogWarning("ReadVBatt failed: {Error}", result.ErrorCode);
+             _logger.LogWarning("ReadVBatt failed: {Error}", result.Code);
         return result;
     }
     #endregion
@@ -333,7 +333,7 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         if (result.IsSuccess)
             _logger.LogDebug("{Operation} succeeded", operation);
         else
-            _logger.LogWarning("{Operation} failed: {Error}", operation, result.ErrorCode);
+            _logger.LogWarning("{Operation} failed: {Error}", operation, result.Code);
     }
 
     /// <summary>

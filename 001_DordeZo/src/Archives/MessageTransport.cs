@@ -70,8 +70,8 @@ public sealed class MessageTransport : ChannelBase, IDisposable
             Trace(StringCache.dvx() + ToHex(frame) + StringCache.dux() + ToHex(payload) + StringCache.dvy() + flags);
 
             CallResult writeResult = api.WriteCommonMsgs(channelId, frame, module.Protocol, flags, 1000u);
-            if (!writeResult.vf())
-                throw new InvalidOperationException(StringCache.dvz() + writeResult.ve());
+            if (!writeResult.IsSuccess)
+                throw new InvalidOperationException(StringCache.dvz() + writeResult.Code);
 
             var responses = new List<byte[]>();
             var stopwatch = Stopwatch.StartNew();
@@ -84,17 +84,17 @@ public sealed class MessageTransport : ChannelBase, IDisposable
                 // never drops below 1 ms.
                 uint readTimeout = (uint)Math.Min(100, remaining);
                 J2534Result<PassThruMessage> read = api.ReadMsgsRaw(channelId, module.Protocol, 1u, readTimeout);
-                if (!read.vl())
+                if (!read.IsSuccess)
                 {
-                    ReturnCode code = read.vk();
+                    ReturnCode code = read.Code;
                     // Timeout and empty-buffer results only mean no reply yet; any other code
                     // aborts the request.
-                    if (code != ReturnCode.ErrTimeout && code != ReturnCode.ErrBufferEmpty)
-                        throw new InvalidOperationException(StringCache.dwa() + read.vk());
+                    if (code != ReturnCode.Timeout && code != ReturnCode.BufferEmpty)
+                        throw new InvalidOperationException(StringCache.dwa() + read.Code);
                 }
                 else
                 {
-                    byte[] data = read.eaz.vr();
+                    byte[] data = read.Value.Data;
                     if (data.Length != 0)
                     {
                         responses.Add(data);
@@ -120,13 +120,13 @@ public sealed class MessageTransport : ChannelBase, IDisposable
     {
         EnsureConnected();
         CallResult result = _connectionManager.Interface.IoctlSetConfig(_connectionManager.ChannelId, ConfigParameter.P1Max, 1u);
-        if (result.vf())
+        if (result.IsSuccess)
         {
             Trace(StringCache.dwe());
             return true;
         }
 
-        Trace(StringCache.dwf() + result.ve());
+        Trace(StringCache.dwf() + result.Code);
         return false;
     }
 
@@ -141,8 +141,8 @@ public sealed class MessageTransport : ChannelBase, IDisposable
 
         Trace(StringCache.dwg() + ToHex(frame));
         CallResult writeResult = api.WriteMsgs(channelId, frame, module.Protocol, TxFlags.Iso15765FramePad, 1000u);
-        if (!writeResult.vf())
-            throw new InvalidOperationException(StringCache.dwh() + writeResult.ve());
+        if (!writeResult.IsSuccess)
+            throw new InvalidOperationException(StringCache.dwh() + writeResult.Code);
 
         var pending = new List<byte[]>();
         var stopwatch = Stopwatch.StartNew();
@@ -151,34 +151,34 @@ public sealed class MessageTransport : ChannelBase, IDisposable
             int remaining = Math.Max(1, totalTimeoutMs - (int)stopwatch.ElapsedMilliseconds);
             uint readTimeout = (uint)Math.Min(readTimeoutMs, remaining);
             J2534Result<PassThruMessage> read = api.ReadMsgs(channelId, module.Protocol, 1u, readTimeout);
-            if (!read.vl())
+            if (!read.IsSuccess)
             {
                 // A single read that times out ends the wait at once, even if the total timeout
                 // has not run out.
-                if (read.vk() == ReturnCode.ErrBufferEmpty || read.vk() == ReturnCode.ErrTimeout)
+                if (read.Code == ReturnCode.BufferEmpty || read.Code == ReturnCode.Timeout)
                 {
                     Trace(StringCache.dwi() + stopwatch.ElapsedMilliseconds + StringCache.dwd());
                     throw new TimeoutException(StringCache.dwj() + stopwatch.ElapsedMilliseconds + StringCache.dwd());
                 }
 
-                throw new InvalidOperationException(StringCache.dwk() + read.vk());
+                throw new InvalidOperationException(StringCache.dwk() + read.Code);
             }
 
-            PassThruMessage message = read.eaz;
-            if (message.vr().Length == 0)
+            PassThruMessage message = read.Value;
+            if (message.Data.Length == 0)
                 throw new TimeoutException(StringCache.dwl());
 
             // The third byte 0x78 of a negative reply asks the caller to keep waiting, so the loop
             // reads again instead of returning.
-            if (message.vr().Length >= 3 && message.vr()[0] == 0x7F && message.vr()[2] == 0x78)
+            if (message.Data.Length >= 3 && message.Data[0] == 0x7F && message.Data[2] == 0x78)
             {
-                pending.Add(message.vr());
-                Trace(StringCache.dwm() + ToHex(message.vr()));
+                pending.Add(message.Data);
+                Trace(StringCache.dwm() + ToHex(message.Data));
             }
             else
             {
-                Trace(StringCache.dwn() + ToHex(message.vr()));
-                return (message.vr(), pending);
+                Trace(StringCache.dwn() + ToHex(message.Data));
+                return (message.Data, pending);
             }
         }
 
@@ -319,13 +319,13 @@ public sealed class MessageTransport : ChannelBase, IDisposable
         };
 
         J2534Result<uint> result = api.StartPassFilter(channelId, protocol, mask, pattern, TxFlags.None);
-        if (result.vl())
+        if (result.IsSuccess)
         {
-            Trace(StringCache.dwt() + canId.ToString(StringCache.dwu()) + StringCache.dwv() + result.eaz);
+            Trace(StringCache.dwt() + canId.ToString(StringCache.dwu()) + StringCache.dwv() + result.Value);
             return;
         }
 
-        Trace(StringCache.dwt() + canId.ToString(StringCache.dwu()) + StringCache.ddk() + result.vk());
+        Trace(StringCache.dwt() + canId.ToString(StringCache.dwu()) + StringCache.ddk() + result.Code);
     }
 
     private void Trace(string message)

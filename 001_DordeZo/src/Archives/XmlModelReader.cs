@@ -42,7 +42,7 @@ public static class XmlModelReader
                 // section.
                 List<XElement> children = group.Elements(StringCache.CachedString1836()).ToList();
                 string firstValue = FindValue(group, StringCache.CachedString1837(), StringCache.CachedString1838(), StringCache.CachedString1839());
-                string secondValue = FindValue(group, StringCache.CachedString1840(), StringCache.CachedString39(), StringCache.CachedString1841());
+                string secondValue = FindValue(group, StringCache.CachedString1840(), StringCache.GetString39(), StringCache.CachedString1841());
                 // Counts entries across all children of this group, so a group with children but
                 // no entries reports a nonzero child count and zero entries.
                 int entryCount = 0;

@@ -11,6 +11,12 @@ public enum ChannelState
     Idle = 0,
     Active = 1,
     Faulted = 2,
+    /// <summary>
+    /// The adapter kinds J2534Device tells apart from the firmware string it reads on Open.
+    /// </summary>
+    Unknown = 3,
+    Stm32 = 4,
+    Esp32 = 5,
 }
 
 /// <summary>
@@ -65,6 +71,11 @@ public enum TxFlags : uint
     NoEcho = 0x00000400,
     InterlockedWait = 0x00400000,
     Tx4Bit = 0x00800000,
+    /// <summary>
+    /// J2534 ISO15765_FRAME_PAD: pads ISO 15765 frames to eight bytes. It is the same bit as
+    /// CanExtendedId.
+    /// </summary>
+    Iso15765FramePad = 0x00000040,
 }
 
 /// <summary>
@@ -84,6 +95,7 @@ public enum RxStatusFlags : uint
     StartOfMessage = 0x00000010,
     ElementError = 0x00000020,
     DataError = 0x00000080,
+    Iso15765PaddingError = 0x00000040,
 }
 
 /// <summary>
@@ -143,6 +155,39 @@ public enum ReturnCode : uint
     NotUnique = 24,
     InvalidBaudRate = 25,
     InvalidDeviceId = 26,
+}
+
+/// <summary>
+/// J2534 ioctl ids, passed unchanged to the native PassThruIoctl.
+/// </summary>
+public enum IoctlId : uint
+{
+    GET_CONFIG = 0x01,
+    SET_CONFIG = 0x02,
+    READ_VBATT = 0x03,
+    CLEAR_TX_BUFFER = 0x07,
+    CLEAR_RX_BUFFER = 0x08,
+    CLEAR_PERIODIC_MSGS = 0x09,
+    CLEAR_MSG_FILTERS = 0x0A,
+}
+
+/// <summary>
+/// Configuration parameters set through IoctlSetConfig.
+/// </summary>
+public enum ConfigParameter : uint
+{
+    /// <summary>
+    /// J2534 P1_MAX: the longest gap between the bytes of a module's reply.
+    /// </summary>
+    P1Max = 0x07,
+}
+
+public static class ConfigParameterExtensions
+{
+    /// <summary>
+    /// The sources hold no per-device parameter table, so every device type takes the J2534 id.
+    /// </summary>
+    public static uint ToNativeParameter(this ConfigParameter parameter, ChannelState deviceType) => (uint)parameter;
 }
 
 /// <summary>

@@ -17,7 +17,7 @@ public readonly struct CallResult(ReturnCode code, bool isSuccess) : IEquatable<
   public ReturnCode Code { get; init; } = code;
   public bool IsSuccess { get; init; } = isSuccess;
 
-  public static CallResult Success() => new(ReturnCode.Ok, true);
+  public static CallResult Success() => new(ReturnCode.NoError, true);
 
   /// <summary>貯蔵 a monad as an error status.</summary>
   public static CallResult Failure(ReturnCode code) => new(code, false);
@@ -60,7 +60,7 @@ public readonly struct CallResult(ReturnCode code, bool isSuccess) : IEquatable<
   public override bool Equals(object? a) => a is CallResult b && Equals(b);
 
   /// <summary>
-  /// Both code and flag must match, so Failure(ReturnCode.Ok) does not equal Success().
+  /// Both code and flag must match, so Failure(ReturnCode.NoError) does not equal Success().
   /// </summary>
   public bool Equals(CallResult b)
     => EqualityComparer<ReturnCode>.Default.Equals(Code, b.Code) &&
@@ -77,14 +77,14 @@ public readonly struct J2534Result<T>(ReturnCode code, bool isSuccess, T value) 
   public T Value { get; init; } = value;
 
   /// <summary><see cref="CallResult"/> with a value T.</summary>
-  public static J2534Result<T> Success(T v) => new(ReturnCode.Ok, true, v);
+  public static J2534Result<T> Success(T v) => new(ReturnCode.NoError, true, v);
 
   /// <summary><see cref="CallResult"/> with a value in error.</summary>
   public static J2534Result<T> Failure(ReturnCode code) => new(code, false, default!);
 
   public T GetValueOrThrow(
     string message = "") {
-    // A success whose Value is null still throws, with Code left as Ok. For a non-nullable value
+    // A success whose Value is null still throws, with Code left as NoError. For a non-nullable value
     // type T the null test is always false, so only the flag counts.
     if (!IsSuccess || null == Value) throw new OutcomeException(Code, message);
     return Value;

@@ -9,6 +9,12 @@ using Binary.Decoding;
 /// </summary>
 public interface IJ2534Interface : IDisposable
 {
+    uint RxId { get; }
+    uint TxId { get; }
+    /// <summary>
+    /// The adapter kind detected on Open.
+    /// </summary>
+    ChannelState ApiVersion { get; }
     void SetIds(uint rxId, uint txId);
     J2534Result<uint> Open();
     CallResult Close(uint deviceId);

@@ -220,14 +220,14 @@ public abstract class BaseModuleInfoService : IModuleInfoService
 
         // Write the request
         CallResult writeResult = iface.WriteMsgs(channelId, request, protocol,
-            TxFlags.ISO15765_FRAME_PAD, 1000);
+            TxFlags.Iso15765FramePad, 1000);
 
         // If the write fails, no reply can be expected, so the method returns at once instead of
         // polling.
         if (!writeResult.IsSuccess)
         {
             _logger.LogWarning("[MODINFO] DID 0x{Did:X2} write request FAILED: {Err}",
-                did, writeResult.ErrorMessage);
+                did, writeResult.Code);
             return null;
         }
 
@@ -240,9 +240,9 @@ public abstract class BaseModuleInfoService : IModuleInfoService
             if (!readResult.IsSuccess)
                 continue;
 
-            if (readResult.SingleMessage?.Data.Length >= 2)
+            if (readResult.Value?.Data.Length >= 2)
             {
-                var data = readResult.SingleMessage!.Data;
+                var data = readResult.Value!.Data;
 
                 // NRC 0x78 = requestCorrectlyReceived-ResponsePending: ECU busy, retry
                 if (data.Length >= 3 && data[0] == 0x7F && data[1] == 0x1A && data[2] == 0x78)

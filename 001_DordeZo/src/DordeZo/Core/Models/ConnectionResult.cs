@@ -1,0 +1,3 @@
+namespace DordeZo.Core.Models;
+
+public sealed record ConnectionResult(ConnectionResultKind Kind, string? Message = null);
