@@ -2,9 +2,9 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.Extensions.Logging;
+using App.Text;
 using DordeZo.Auth;
 using DordeZo.Auth.Models;
-using a;
 
 namespace AuthClient;
 
@@ -18,20 +18,20 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         try
         {
             if (CurrentSession == null)
-                return AuthResult.Failed(AuthStrings.agl());
+                return AuthResult.Failure(AuthStrings.agl());
             var token = await RequestTokenAsync(CurrentSession.RefreshToken, cancellationToken);
-            if (token == null) return AuthResult.Failed(AuthStrings.aje());
+            if (token == null) return AuthResult.Failure(AuthStrings.aje());
             // A token response without a refresh token keeps the previous one, so a successful
             // renewal never leaves the session unable to refresh again.
             CurrentSession = CurrentSession with { IdToken = token.IdToken, RefreshToken = token.RefreshToken ?? CurrentSession.RefreshToken };
-            return AuthResult.Ok(CurrentSession);
+            return AuthResult.SuccessResult(CurrentSession);
         }
         finally { gate.Release(); }
     }
 
     private async Task<StoredUser?> RequestTokenAsync(string grantValue, CancellationToken ct)
     {
-        var url = AuthStrings.ajq() + config.GetClientId();
+        var url = AuthStrings.ajq() + _credentialsProvider.GetClientId();
         var content = new FormUrlEncodedContent(new[]
         {
             new KeyValuePair<string, string>(AuthStrings.ajr(), AuthStrings.ady()),
@@ -39,7 +39,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         });
 
         // The form content instance is reused by every retry attempt the pipeline makes.
-        var response = await pipeline.ExecuteAsync(async token => await httpClient.PostAsync(url, content, token), ct);
+        var response = await _resiliencePipeline.ExecuteAsync(async token => await httpClient.PostAsync(url, content, token), ct);
         if (!response.IsSuccessStatusCode)
         {
             logger.LogWarning(AuthStrings.ajs(), (int)response.StatusCode);
@@ -53,7 +53,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         var session = await GetSessionAsync(ct);
         if (session == null) return (false, AuthStrings.agl());
 
-        var record = await FetchRecordAsync(session.Email, email, ct);
+        var record = await FetchFlaggedRecordAsync(session.Email, email, ct);
         if (record == null) return (false, AuthStrings.ajp());
 
         await UpdateSessionAsync(n => n with { Email = record.Email }, ct);
@@ -83,7 +83,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         return (true, null);
     }
 
-    public async Task PatchUserAsync(Dictionary<string, object> body, string ids, string resourcePath, CancellationToken ct)
+    public async Task PatchUserAsync(string resourcePath, Dictionary<string, object> body, string ids, CancellationToken ct)
     {
         // With no session the patch is skipped silently, and failures are only logged, so callers
         // never learn whether the patch applied.
@@ -94,7 +94,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         // Each comma-separated id is trimmed and upper-cased before rejoining, so " ab, cd" and
         // "AB,CD" build the same URL. An empty ids string still yields one empty segment.
         var joined = string.Join(AuthStrings.ajh(), ids.Split(',').Select(x => x.Trim().ToUpperInvariant()));
-        using var req = new HttpRequestMessage(HttpMethod.Patch, BuildUserUrl(resourcePath) + AuthStrings.aji() + joined);
+        using var req = new HttpRequestMessage(HttpMethod.Patch, BuildDocumentUrl(resourcePath) + AuthStrings.aji() + joined);
         req.Headers.Authorization = new AuthenticationHeaderValue(AuthStrings.agg(), session.IdToken);
         req.Content = JsonContent.Create(envelope);
 
@@ -113,11 +113,11 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
 
     private async Task<T?> SendAndReadAsync<T>(object context, string key, CancellationToken ct) where T : class
     {
-        var url = $"{AuthStrings.ajk()}{AuthStrings.ajl()}{key}{AuthStrings.ajm()}{config.GetClientId()}";
+        var url = $"{AuthStrings.ajk()}{AuthStrings.ajl()}{key}{AuthStrings.ajm()}{_credentialsProvider.GetClientId()}";
 
         try
         {
-            var response = await pipeline.ExecuteAsync(async token => await httpClient.PostAsJsonAsync(url, context, token), ct);
+            var response = await _resiliencePipeline.ExecuteAsync(async token => await httpClient.PostAsJsonAsync(url, context, token), ct);
             if (!response.IsSuccessStatusCode)
             {
                 logger.LogWarning(AuthStrings.ajn(), (int)response.StatusCode);
@@ -134,11 +134,11 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
 
     public async Task<JsonDocument?> ReadJsonDocumentAsync(object context, string route, CancellationToken ct)
     {
-        var url = $"{AuthStrings.ajk()}{AuthStrings.ajl()}{route}{AuthStrings.ajm()}{config.GetClientId()}";
+        var url = $"{AuthStrings.ajk()}{AuthStrings.ajl()}{route}{AuthStrings.ajm()}{_credentialsProvider.GetClientId()}";
 
         try
         {
-            var response = await pipeline.ExecuteAsync(async token => await httpClient.PostAsJsonAsync(url, context, token), ct);
+            var response = await _resiliencePipeline.ExecuteAsync(async token => await httpClient.PostAsJsonAsync(url, context, token), ct);
             if (!response.IsSuccessStatusCode)
             {
                 logger.LogWarning(AuthStrings.ajn(), (int)response.StatusCode);

@@ -8,6 +8,7 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
+using App.Text;
 using DordeZo.Auth;
 using DordeZo.Auth.Models;
 
@@ -41,9 +42,9 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         ApiResponse response = await InvokeFunctionAsync(AuthStrings.akc(), new { key = key }, true, cancellationToken);
         // The call counts as successful only if the response reports success and carries data.
         if (!response.Success || !response.Data.HasValue)
-            return (false, GetErrorMessage(response, AuthStrings.akd()));
+            return (false, DescribeFailure(response, AuthStrings.akd()));
         JsonElement data = response.Data.GetValueOrDefault();
-        if (!IsSuccess(data))
+        if (!IsFlagSet(data))
         {
             string code = data.TryGetProperty(AuthStrings.ahu(), out JsonElement codeElement) && codeElement.ValueKind == JsonValueKind.String
                 ? codeElement.GetString() ?? AuthStrings.aik()
@@ -61,23 +62,23 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         return (true, null);
     }
 
-    public async Task<RecordResult> FetchRecordAsync(string name, CancellationToken cancellationToken = default(CancellationToken))
+    public async Task<RecordResult?> FetchRecordAsync(string name, CancellationToken cancellationToken = default(CancellationToken))
     {
-        return await PostForResultAsync<RecordResult>(AuthStrings.aki(), new
+        return await SendAndReadAsync<RecordResult>(new
         {
             key = name,
             normalize = true
-        }, cancellationToken);
+        }, AuthStrings.aki(), cancellationToken);
     }
 
-    public async Task<RecordResult> FetchFlaggedRecordAsync(string name, string value, CancellationToken cancellationToken = default(CancellationToken))
+    public async Task<RecordResult?> FetchFlaggedRecordAsync(string name, string value, CancellationToken cancellationToken = default(CancellationToken))
     {
-        return await PostForResultAsync<RecordResult>(AuthStrings.akj(), new
+        return await SendAndReadAsync<RecordResult>(new
         {
             key1 = name,
             key2 = value,
             normalize = true
-        }, cancellationToken);
+        }, AuthStrings.akj(), cancellationToken);
     }
 
     public async Task<UserSession?> GetSessionAsync(CancellationToken cancellationToken = default(CancellationToken))
@@ -137,7 +138,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
                 createdAt = new { timestampValue = DateTime.UtcNow.ToString(AuthStrings.agq()) }
             }
         };
-        string url = BuildUrl(AuthStrings.akn()) + AuthStrings.ako() + Uri.EscapeDataString(nonce);
+        string url = BuildDocumentUrl(AuthStrings.akn()) + AuthStrings.ako() + Uri.EscapeDataString(nonce);
         using HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
         request.Headers.Authorization = new global::System.Net.Http.Headers.AuthenticationHeaderValue(AuthStrings.agg(), user.IdToken);
         request.Content = JsonContent.Create(credBody);
@@ -177,10 +178,10 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             string idHash = DeviceFingerprint.ComputeHash(CurrentSession.Uid, DeviceInfo2.Fingerprint);
             string fingerprint = DeviceInfo2.Fingerprint;
             string deviceInfo = $"{Environment.OSVersion.Platform}{AuthStrings.aks()}{Environment.OSVersion.Version}";
-            string appVersion = GetAppVersion();
+            string appVersion = GetClientVersion();
 
             var body = new { IdHash = idHash, Fingerprint = fingerprint, DeviceInfo = deviceInfo, AppVersion = appVersion, Action = action, Detail = detail, Source = source };
-            await PostJsonAsync(AuthStrings.akt(), body, cancellationToken);
+            (await ReadJsonDocumentAsync(body, AuthStrings.akt(), cancellationToken))?.Dispose();
         }
         catch (Exception ex)
         {
@@ -199,13 +200,13 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             string idHash = DeviceFingerprint.ComputeHash(CurrentSession.Uid, DeviceInfo2.Fingerprint);
             string fingerprint = DeviceInfo2.Fingerprint;
             string deviceInfo = $"{Environment.OSVersion.Platform}{AuthStrings.aks()}{Environment.OSVersion.Version}";
-            string appVersion = GetAppVersion();
+            string appVersion = GetClientVersion();
 
             var body = new { IdHash = idHash, Fingerprint = fingerprint, DeviceInfo = deviceInfo, AppVersion = appVersion };
-            JsonElement? result = await PostJsonAsync(AuthStrings.akv(), body, cancellationToken);
-            if (result.HasValue)
+            using JsonDocument? result = await ReadJsonDocumentAsync(body, AuthStrings.akv(), cancellationToken);
+            if (result != null)
             {
-                JsonElement root = result.GetValueOrDefault();
+                JsonElement root = result.RootElement;
                 // Only a JSON true signs the user out; a missing property, false, or the string
                 // "true" leaves the session alone.
                 if (root.TryGetProperty(AuthStrings.akw(), out JsonElement suspendedElement) && suspendedElement.ValueKind == JsonValueKind.True)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using App.Text;
 using DordeZo.Auth;
 using DordeZo.Auth.Models;
 using Microsoft.Extensions.Logging;
@@ -38,7 +39,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         string credential,
         CancellationToken ct)
     {
-        var session = await GetSessionForAddressAsync(ct);
+        var session = await GetSessionAsync(ct);
         if (session == null) { return (false, AuthStrings.NotSignedIn()); }
 
         var (reauthenticated, reauthMessage) = await ReauthenticateAsync(credential, ct);
@@ -47,7 +48,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             return (false, reauthMessage);
         }
 
-        session = await GetSessionForAddressAsync(ct);
+        session = await GetSessionAsync(ct);
         if (session == null) { return (false, AuthStrings.NotSignedIn()); }
 
         try
@@ -68,7 +69,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         catch (Exception ex)
         {
             logger.LogError(ex, "ReauthenticateAndUpdateTokensAsync failed");
-            return (false, GetFriendlyErrorMessage(ex));
+            return (false, GetFirebaseError(ex));
         }
     }
 
@@ -81,7 +82,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         string password,
         CancellationToken ct)
     {
-        var session = await GetSessionForAddressAsync(ct);
+        var session = await GetSessionAsync(ct);
         if (session == null) { return (false, AuthStrings.NotSignedIn()); }
 
         try
@@ -101,7 +102,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         catch (Exception ex)
         {
             logger.LogError(ex, AuthStrings.RegisterFailedLog());
-            return (false, GetFriendlyErrorMessage(ex));
+            return (false, GetFirebaseError(ex));
         }
     }
 }

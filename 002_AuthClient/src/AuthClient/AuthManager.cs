@@ -41,7 +41,10 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
 
     // ==================== Fields ====================
 
+    private readonly AuthOptions _credentialsProvider;
     private readonly HttpClient httpClient;
+    /// <summary>True when the constructor created httpClient, so Dispose must release it.</summary>
+    private readonly bool ownsHttpClient;
     private readonly ISecureCredentialStore _credentialStore;
     private readonly ILogger<AuthManager> logger;
     private readonly DeviceInfo DeviceInfo2;
@@ -113,6 +116,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         _credentialStore      = credentialStore;
         this.logger           = logger;
         this.httpClient       = httpClient ?? new HttpClient();
+        ownsHttpClient        = httpClient is null;
         DeviceInfo2           = DeviceFingerprint.GetDeviceInfo(logger);
 
         // Polly v8 resilience pipeline: 3 attempts, exponential back-off (1 s, 2 s, 4 s)
@@ -151,7 +155,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
     public bool HasSession => CurrentSession is not null;
 
     /// <inheritdoc />
-    public UserSession? CurrentSession2 => CurrentSession;
+    UserSession? IAuthManager.CurrentSession => CurrentSession;
 
     /// <inheritdoc />
     public SessionMode CurrentMode => CurrentSession?.Mode ?? SessionMode.Primary;
@@ -225,7 +229,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
     {
         // The stored token is checked before the in-memory session. With nothing stored, this
         // fails even while a session is active.
-        var refreshToken = _credentialStore.Retrieve(CredKeyRefreshToken);
+        var refreshToken = _credentialStore.Load(CredKeyRefreshToken);
         if (string.IsNullOrEmpty(refreshToken))
             return AuthResult.Failure("No stored refresh token found");
 
@@ -310,11 +314,12 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         if (!hasAdmin)
             return AuthResult.Failure("No admin access for this account");
 
-        // With no refresh token in the response, the session holds "".
-        CurrentSession = new UserSession(idToken, refreshToken ?? "", email, name, localId, isMaster, stealthMode);
+        // With no refresh token in the response, the session holds "". A session from an access
+        // token is a delegate session.
+        CurrentSession = new UserSession(idToken, refreshToken ?? "", email, name, localId, isMaster, stealthMode) { Mode = SessionMode.Delegate };
 
         if (!string.IsNullOrEmpty(refreshToken))
-            _credentialStore.Store(CredKeyRefreshToken, refreshToken);
+            _credentialStore.Save(CredKeyRefreshToken, refreshToken);
 
         logger.LogInformation("Admin login via access token successful: {Email}", email);
         SessionChanged?.Invoke(this, EventArgs.Empty);
@@ -329,7 +334,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             return AuthResult.Failure("No active session");
 
         // The refresh uses the stored token, not CurrentSession.RefreshToken.
-        var refreshToken = _credentialStore.Retrieve(CredKeyRefreshToken);
+        var refreshToken = _credentialStore.Load(CredKeyRefreshToken);
         if (string.IsNullOrEmpty(refreshToken))
             return AuthResult.Failure("No refresh token available");
 

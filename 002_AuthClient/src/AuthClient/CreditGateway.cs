@@ -20,12 +20,12 @@ public class CreditGateway
     /// </summary>
     public virtual async Task<(bool Success, string? ErrorMessage)> CheckCreditAsync(string actionKey, CancellationToken cancellationToken = default)
     {
-        if (!_authManager.IsAuthenticated)
+        if (_authManager.CurrentSession is null)
         {
             return (false, "Please log in to use DordeZo Cloud AI features.");
         }
 
-        var (hasActive, subCost, remaining) = await _authManager.CheckCreditForActionAsync(actionKey, null, cancellationToken);
+        var (hasActive, remaining, subCost) = await _authManager.CheckCreditForActionAsync(actionKey, null, cancellationToken);
         if (!hasActive)
         {
             // Null cost or balance from the check is shown as 0 so the message always has numbers.

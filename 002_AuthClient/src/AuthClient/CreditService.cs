@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using App.Text;
 using DordeZo.Auth;
 using Microsoft.Extensions.Logging;
 

@@ -67,15 +67,15 @@ public interface IAuthManager
     /// <summary>
     /// Updates the user's email address (requires current password for verification).
     /// </summary>
-    Task<(bool ok, string? error)> UpdateEmailAsync(
-        string currentPassword,
+    Task<(bool Success, string? Error)> UpdateEmailAsync(
         string newEmail,
+        string currentPassword,
         CancellationToken ct = default);
     
     /// <summary>
     /// Updates the user's first and last name.
     /// </summary>
-    Task<(bool ok, string? error)> UpdateProfileNamesAsync(
+    Task<(bool Success, string? Error)> UpdateProfileNamesAsync(
         string firstName,
         string lastName,
         CancellationToken ct = default);
@@ -83,7 +83,7 @@ public interface IAuthManager
     /// <summary>
     /// Changes the user's password.
     /// </summary>
-    Task<(bool ok, string? error)> ChangePasswordAsync(
+    Task<(bool Success, string? Error)> ChangePasswordAsync(
         string currentPassword,
         string newPassword,
         CancellationToken ct = default);
@@ -91,7 +91,7 @@ public interface IAuthManager
     /// <summary>
     /// Re-authenticates with the current password.
     /// </summary>
-    Task<(bool ok, string? error)> ReauthenticateAsync(
+    Task<(bool Success, string? Error)> ReauthenticateAsync(
         string currentPassword,
         CancellationToken ct = default);
     
@@ -107,8 +107,8 @@ public interface IAuthManager
     /// </summary>
     /// <param name="actionKey">Action key.</param>
     /// <param name="amount">Specific amount to check.</param>
-    Task<(bool hasEnough, int? currentBalance, int? requiredAmount)> CheckCreditForActionAsync(
-        string? actionKey,
+    Task<(bool HasEnough, int? Balance, int? Cost)> CheckCreditForActionAsync(
+        string actionKey,
         int? amount = null,
         CancellationToken ct = default);
     
@@ -117,16 +117,16 @@ public interface IAuthManager
     /// </summary>
     /// <param name="actionKey">Action key.</param>
     /// <param name="amount">Specific amount to deduct.</param>
-    Task<CreditDeductionResult?> SpendCreditsAsync(
-        string? actionKey,
+    Task<CreditDeductionResult> SpendCreditsAsync(
+        string actionKey,
         int? amount = null,
         CancellationToken ct = default);
     
     /// <summary>
     /// Refunds credits for a previous deduction.
     /// </summary>
-    Task<(bool ok, string? error)> RefundCreditsAsync(
-        string? requestId,
+    Task<(bool Success, string? Error)> RefundCreditsAsync(
+        string requestId,
         string? reason = null,
         CancellationToken ct = default);
     
@@ -135,7 +135,7 @@ public interface IAuthManager
     /// <summary>
     /// Generates an access token.
     /// </summary>
-    Task<(bool ok, AccessToken? token, string? error)> GenerateAccessTokenAsync(
+    Task<(bool Success, AccessToken? Token, string? Error)> GenerateAccessTokenAsync(
         int durationMinutes,
         bool singleUse,
         int? reuseLimit = null,
@@ -144,13 +144,13 @@ public interface IAuthManager
     /// <summary>
     /// Lists all access tokens for the current user.
     /// </summary>
-    Task<(bool ok, IReadOnlyList<AccessToken> tokens, string? error)> ListAccessTokensAsync(
+    Task<(bool Success, IReadOnlyList<AccessToken>? Tokens, string? Error)> ListAccessTokensAsync(
         CancellationToken ct = default);
     
     /// <summary>
     /// Revokes an access token.
     /// </summary>
-    Task<(bool ok, string? error)> RevokeAccessTokenAsync(
+    Task<(bool Success, string? Error)> RevokeAccessTokenAsync(
         string tokenId,
         CancellationToken ct = default);
 }

@@ -23,4 +23,22 @@ public sealed record AccessToken(
     DateTime? CreatedAt = null,
     DateTime? ExpiresAt = null,
     int? UsesRemaining = null,
-    int? MaxUses = null);
+    int? MaxUses = null)
+{
+    /// <summary>
+    /// An access token as the token functions describe it: the duration comes in hours and the
+    /// token's validity as a flag.
+    /// </summary>
+    public AccessToken(string token, string jwt, string uid, int durationHours, DateTime? expiresAt, bool singleUse, bool IsInvalid)
+        : this(token, jwt, durationHours * 60, singleUse, ExpiresAt: expiresAt)
+    {
+        UserId = uid;
+        this.IsInvalid = IsInvalid;
+    }
+
+    /// <summary>The user the token was issued for.</summary>
+    public string? UserId { get; init; }
+
+    /// <summary>Whether the server reports the token as no longer valid.</summary>
+    public bool IsInvalid { get; init; }
+}
