@@ -93,7 +93,7 @@ public static class ImageInfoReader
     }
 
     /// <summary>
-    /// Parses the frame entry block: counted, sequential or marked table layout, else string block fallback.
+    /// Parses the frame entry block: counted, marked table or sequential layout, else string block fallback.
     /// </summary>
     private static (string FamilyName, IReadOnlyList<ImageSymbol> Entries) ExtractFrameEntries(ReadOnlySpan<byte> data, IReadOnlyList<string> strings)
     {
@@ -101,13 +101,15 @@ public static class ImageInfoReader
         if (entriesList.Count > 0)
             return (StringCache.dox(), entriesList);
 
-        var seqList = ReadSequentialFrameEntries(data);
-        if (seqList.Count > 0)
-            return (StringCache.doy(), seqList);
-
+        // The marked table goes before the sequential layout, whose count byte would read a
+        // table's leading 'T' as 84 records.
         var markerList = ReadMarkerFrameEntries(data);
         if (markerList.Count > 0)
             return (StringCache.doz(), markerList);
+
+        var seqList = ReadSequentialFrameEntries(data);
+        if (seqList.Count > 0)
+            return (StringCache.doy(), seqList);
 
         // Last resort: string block fragments as placeholder frame names
         var fallback = strings
