@@ -161,7 +161,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
     public SessionMode CurrentMode => CurrentSession?.Mode ?? SessionMode.Primary;
 
     /// <inheritdoc />
-    public bool HasSavedSession => _credentialStore.Exists(AuthStrings.GetString88());
+    public bool HasSavedSession => _credentialStore.Exists(CredKeyRefreshToken);
 
     /// <summary>
     /// Logs in with an administrator's email and password,
@@ -392,7 +392,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         // logout.
         if (releaseDevice)
         {
-            _credentialStore.Delete(AuthStrings.GetString88());
+            _credentialStore.Delete(CredKeyRefreshToken);
             _credentialStore.Delete(AuthStrings.GetString89());
             _credentialStore.Delete(AuthStrings.GetString87());
         }
@@ -614,9 +614,10 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         if (credits is null)
             return (false, null, null);
 
-        // int.Parse throws if the setting is not an integer. An equal balance counts as enough, so
-        // a balance of 1 with a cost of 1 passes.
-        var actionCost  = cost ?? int.Parse(_credentialsProvider.GetSetting("default_credit_cost") ?? "1");
+        // The action's price applies, and the setting only to an unpriced action. int.Parse throws
+        // if the setting is not an integer. An equal balance counts as enough, so a balance of 1
+        // with a cost of 1 passes.
+        var actionCost  = cost ?? CreditCosts.GetActionCost(actionType) ?? int.Parse(_credentialsProvider.GetSetting("default_credit_cost") ?? "1");
         var hasEnough   = credits >= actionCost;
 
         return (hasEnough, credits, actionCost);
