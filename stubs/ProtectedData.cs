@@ -45,8 +45,9 @@ internal static class ProtectedData
     }
 
     /// <summary>
-    /// Reads the user's key, or creates it with a random value. CreateNew makes a concurrent first
-    /// use fall back to reading the key the other caller wrote.
+    /// Reads the user's key, or creates it with a random value. The key is written to a file of its
+    /// own and then moved into place, so no reader sees it half written; a concurrent first use
+    /// whose move loses falls back to reading the key the other caller moved there.
     /// </summary>
     private static byte[] GetKey()
     {
@@ -64,14 +65,17 @@ internal static class ProtectedData
         }
 
         var key = RandomNumberGenerator.GetBytes(32);
+        var written = $"{KeyPath}.{Guid.NewGuid():N}";
+        using (var stream = new FileStream(written, options))
+            stream.Write(key);
         try
         {
-            using var stream = new FileStream(KeyPath, options);
-            stream.Write(key);
+            File.Move(written, KeyPath);
             return key;
         }
         catch (IOException) when (File.Exists(KeyPath))
         {
+            File.Delete(written);
             return File.ReadAllBytes(KeyPath);
         }
     }

@@ -1,0 +1,53 @@
+using AuthClient;
+using DordeZo.Auth;
+using DordeZo.Auth.Models;
+using Microsoft.Extensions.Logging.Abstractions;
+using Stubs;
+using Xunit;
+
+namespace DordeZo.Tests.Auth;
+
+/// <summary>
+/// An AuthManager as a program builds it: a ProtectedCredentialStore in a temporary folder and an
+/// HttpClient over the sign-in and billing stand-in, which holds one account, granted admin access
+/// only when the test asks.
+/// </summary>
+internal sealed class AuthRig : IDisposable
+{
+    public const string Email = "ada@example.test";
+    public const string Password = "first-pass1";
+
+    public readonly AuthServiceHandler Service = new();
+    public readonly AuthOptions Options = new() { ApiKey = "test-key", ProjectId = "demo", BillingV2Url = "https://billing.example.test/v2" };
+    public readonly string Folder = Directory.CreateTempSubdirectory("dordezo-auth-").FullName;
+    public readonly ProtectedCredentialStore Store;
+    public readonly AuthManager Auth;
+
+    public AuthRig(bool admin)
+    {
+        Service.AddAccount(Email, Password);
+        if (admin)
+            Service.GrantAdmin(Email);
+        Store = new ProtectedCredentialStore(NullLogger<ProtectedCredentialStore>.Instance, Folder);
+        Auth = NewManager();
+    }
+
+    /// <summary>Another manager over the same store and service, as after a restart.</summary>
+    public AuthManager NewManager(AuthServiceHandler? service = null) =>
+        new(Microsoft.Extensions.Options.Options.Create(Options), Store, NullLogger<AuthManager>.Instance,
+            new HttpClient(service ?? Service, disposeHandler: false));
+
+    public UserSession? Session => ((IAuthManager)Auth).CurrentSession;
+
+    public async Task<AuthManager> SignedInAsync()
+    {
+        Assert.True((await Auth.LoginAsync(Email, Password)).Success);
+        return Auth;
+    }
+
+    public void Dispose()
+    {
+        Auth.Dispose();
+        Directory.Delete(Folder, recursive: true);
+    }
+}
