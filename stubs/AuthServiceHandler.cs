@@ -1,7 +1,8 @@
 // Stand-in for the sign-in and billing service AuthManager talks to: the identity accounts API
 // (password sign-in, lookup, update), the token endpoint (refresh), the access-token callables
-// (token-generate, token-get, token-revoke) and the billing API (consume-credit, credit-status,
-// refund-credit). It is an HttpMessageHandler, handed to AuthManager through its HttpClient, and
+// (token-generate, token-get, token-revoke), the billing API (consume-credit, credit-status,
+// refund-credit) and each user's profile document (GET and PATCH on a path ending in the uid),
+// which carries the credit balance. It is an HttpMessageHandler, handed to AuthManager through its HttpClient, and
 // answers every request from its in-memory accounts, tokens and spends. It answers unpaid and
 // unentitled: credits start at 0 and no account has admin or master access; only a test's own
 // call to SetCredits or GrantAdmin changes that. Wrong passwords, unknown or expired tokens get
@@ -18,7 +19,6 @@ namespace Stubs;
 
 public sealed class AuthServiceHandler : HttpMessageHandler
 {
-    private const string Confirmed = "confirmed";
     private const string Refunded = "refunded";
 
     private sealed class Account
@@ -27,11 +27,12 @@ public sealed class AuthServiceHandler : HttpMessageHandler
         public string? DisplayName;
         public int Credits;
         public bool Admin, Master;
+        public readonly JsonObject Fields = new();
     }
 
     private sealed record Spend(string Id, Account Owner, int Amount)
     {
-        public string Status { get; set; } = Confirmed;
+        public required string Status { get; set; }
     }
 
     private sealed record Grant(string Id, string Jwt, Account Owner, DateTimeOffset ExpiresAt, bool SingleUse, int? MaxUses)
@@ -49,6 +50,9 @@ public sealed class AuthServiceHandler : HttpMessageHandler
 
     /// <summary>How long an ID token from a sign-in or refresh lasts.</summary>
     public TimeSpan TokenLifetime { get; set; } = TimeSpan.FromHours(1);
+
+    /// <summary>The status word this service gives a spend it has settled.</summary>
+    public string ConfirmedStatus { get; set; } = "confirmed";
 
     private DateTimeOffset Now => DateTimeOffset.UtcNow + clockOffset;
 
@@ -104,6 +108,8 @@ public sealed class AuthServiceHandler : HttpMessageHandler
         var name = path[(path.LastIndexOf('/') + 1)..];
         lock (accounts)
         {
+            if (accounts.Find(a => a.Uid == name) is { } owner)
+                return Document(request.Method, request.Headers.Authorization?.Parameter, owner, body);
             return name switch
             {
                 "accounts:signInWithPassword" => SignIn(JsonNode.Parse(body)!),
@@ -246,7 +252,10 @@ public sealed class AuthServiceHandler : HttpMessageHandler
             return Reply(HttpStatusCode.PaymentRequired, new { error = "Insufficient credits." });
 
         account.Credits -= amount.Value;
-        var spend = new Spend("req_" + Convert.ToHexString(RandomNumberGenerator.GetBytes(8)).ToLowerInvariant(), account, amount.Value);
+        var spend = new Spend("req_" + Convert.ToHexString(RandomNumberGenerator.GetBytes(8)).ToLowerInvariant(), account, amount.Value)
+        {
+            Status = ConfirmedStatus
+        };
         spends[spend.Id] = spend;
         return Reply(HttpStatusCode.OK, new { request_id = spend.Id, status = spend.Status, balance = account.Credits });
     }
@@ -275,6 +284,23 @@ public sealed class AuthServiceHandler : HttpMessageHandler
         spend.Status = Refunded;
         account.Credits += spend.Amount;
         return Reply(HttpStatusCode.OK, new { request_id = spend.Id, status = spend.Status, balance = account.Credits });
+    }
+
+    /// <summary>
+    /// The user's profile document, readable and writable by its own user only: the credit balance
+    /// and the fields patched into it, each typed as the document API types them.
+    /// </summary>
+    private HttpResponseMessage Document(HttpMethod method, string? idToken, Account owner, string body)
+    {
+        var account = Holder(idToken, out var error);
+        if (account != owner)
+            return Reply(account is null ? HttpStatusCode.Unauthorized : HttpStatusCode.Forbidden, new { error = new { message = error } });
+        if (method == HttpMethod.Patch)
+            foreach (var (field, value) in JsonNode.Parse(body)?["fields"]?.AsObject() ?? new JsonObject())
+                account.Fields[field] = value?.DeepClone();
+        var fields = account.Fields.DeepClone().AsObject();
+        fields["credits"] = new JsonObject { ["integerValue"] = account.Credits.ToString() };
+        return Reply(HttpStatusCode.OK, new JsonObject { ["name"] = account.Uid, ["fields"] = fields });
     }
 
     // ==================== Tokens and answers ====================

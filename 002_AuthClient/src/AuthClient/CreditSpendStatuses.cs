@@ -8,6 +8,6 @@ namespace AuthClient;
 /// </summary>
 public static class CreditSpendStatuses
 {
-    public static readonly string Confirmed = AuthStrings.CreditStatusConfirmed();
+    public static string Confirmed => AuthStrings.CreditStatusConfirmed();
     public const string Refunded = "refunded";
 }

@@ -1,3 +1,4 @@
+using App.Strings;
 using AuthClient;
 using DordeZo.Auth;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -118,5 +119,58 @@ public class CreditTests
         Assert.Equal(decorated, CreditGateway.DecorateLabel("Debug", action));
         Assert.Equal(CreditCosts.GetActionCost(action), CreditGateway.GetCost(action));
         Assert.Equal(21, CreditCosts.ListAllCosts().Count);
+    }
+}
+
+/// <summary>
+/// The balance comes from the user's profile document and a spend counts as settled by a status
+/// word, all hidden strings: these tests put neutral tokens into their slots (the document URL
+/// parts, the authorization scheme and the confirmed status) and restore them afterwards.
+/// </summary>
+[Collection("StringCache")]
+public class CreditServiceTests : IDisposable
+{
+    private static readonly Dictionary<int, string> Tokens = new()
+    {
+        [112] = "https://n112.test/", [113] = "n113/", [114] = "/n114/", [2180] = "n2180/", [2214] = "n2214", [2114] = "n2114"
+    };
+
+    private readonly Dictionary<int, string> saved = Tokens.Keys.ToDictionary(slot => slot, slot => StringCache.CachedStrings[slot]);
+
+    public CreditServiceTests()
+    {
+        foreach (var (slot, token) in Tokens)
+            StringCache.CachedStrings[slot] = token;
+    }
+
+    public void Dispose()
+    {
+        foreach (var (slot, value) in saved)
+            StringCache.CachedStrings[slot] = value;
+    }
+
+    [Theory]
+    [InlineData(true, 3)]
+    [InlineData(false, 5)]
+    public async Task ExecuteWithCreditsSpendsConfirmsRunsAndRefundsOnFailure(bool succeeds, int balanceAfter)
+    {
+        using var rig = new AuthRig(admin: true);
+        rig.Service.ConfirmedStatus = "n2114";
+        await rig.SignedInAsync();
+        rig.Service.SetCredits(AuthRig.Email, 5);
+        Assert.Equal(5, await rig.Auth.GetCreditsAsync(forceRefresh: true));
+        var service = new CreditService(new CreditGateway(rig.Auth, NullLogger<CreditGateway>.Instance), NullLogger<CreditService>.Instance);
+        var ran = false;
+
+        var result = await service.ExecuteWithCreditsAsync(DordeZoActions.Esp32Debug, _ =>
+        {
+            ran = true;
+            return Task.FromResult(succeeds);
+        });
+
+        Assert.True(ran);
+        Assert.Equal(succeeds, result.Succeeded);
+        Assert.StartsWith("req_", result.TransactionId);
+        Assert.Equal(balanceAfter, await rig.Auth.GetCreditsAsync(forceRefresh: true));
     }
 }
