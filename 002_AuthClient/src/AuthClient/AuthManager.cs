@@ -161,7 +161,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
     public SessionMode CurrentMode => CurrentSession?.Mode ?? SessionMode.Primary;
 
     /// <inheritdoc />
-    public bool HasSavedSession => _credentialStore.Exists(CredKeyRefreshToken);
+    public bool HasSavedSession => _credentialStore.Exists(AuthStrings.GetString88());
 
     /// <summary>
     /// Logs in with an administrator's email and password,
@@ -392,7 +392,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         // logout.
         if (releaseDevice)
         {
-            _credentialStore.Delete(CredKeyRefreshToken);
+            _credentialStore.Delete(AuthStrings.GetString88());
             _credentialStore.Delete(AuthStrings.GetString89());
             _credentialStore.Delete(AuthStrings.GetString87());
         }

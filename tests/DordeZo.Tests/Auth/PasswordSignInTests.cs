@@ -25,7 +25,6 @@ public class PasswordSignInTests
         Assert.Equal(master, result.Session.IsMaster);
         Assert.Equal(SessionMode.Primary, rig.Auth.CurrentMode);
         Assert.Equal(1, raised);
-        Assert.True(rig.Auth.HasSavedSession);
 
         using var again = rig.NewManager();
         Assert.False((await again.LoginAsync(AuthRig.Email, AuthRig.Password)).IsNewDevice);

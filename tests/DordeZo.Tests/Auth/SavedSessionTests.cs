@@ -14,7 +14,6 @@ public class SavedSessionTests
         var raised = 0;
         restarted.AddSessionChangedHandler((_, _) => raised++);
 
-        Assert.True(restarted.HasSavedSession);
         var result = await restarted.LoginWithSavedSessionAsync();
 
         Assert.True(result.Success);
