@@ -244,10 +244,10 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         for (int attempt = 0; attempt < 50; attempt++)
         {
             var rc = (ReturnCode)_readMsgs(channelId, ref msg, ref inOut, timeoutMs);
-            // An empty buffer, or a read that reports zero messages, counts as "nothing to read"
-            // and succeeds with an empty message. Callers cannot tell it apart from the
+            // An empty buffer, or a successful read that reports zero messages, counts as "nothing
+            // to read" and succeeds with an empty message. Callers cannot tell it apart from the
             // exhausted-retries case.
-            if (rc == ReturnCode.BufferEmpty || inOut == 0) return J2534Result<PassThruMessage>.Success(PassThruMessage.Empty());
+            if (rc == ReturnCode.BufferEmpty || (rc == ReturnCode.NoError && inOut == 0)) return J2534Result<PassThruMessage>.Success(PassThruMessage.Empty());
             if (rc != ReturnCode.NoError) return J2534Result<PassThruMessage>.Failure(rc);
             inFlight = inOut;
             var rx = (RxStatusFlags)msg.RxStatus;

@@ -38,4 +38,14 @@ public class J2534DeviceTests : IDisposable
     {
         Assert.Equal(expected, J2534Device.ParseDeviceType(firmware!));
     }
+
+    [Theory]
+    [InlineData(ReturnCode.InvalidMsg, 0x0A)]
+    [InlineData(ReturnCode.BufferEmpty, 0x10)]
+    [InlineData(ReturnCode.ChannelInUse, 0x14)]
+    [InlineData(ReturnCode.NoFlowControl, 0x17)]
+    public void ReturnCodesAreTheNativeStatusValues(ReturnCode code, uint native)
+    {
+        Assert.Equal(native, (uint)code);
+    }
 }

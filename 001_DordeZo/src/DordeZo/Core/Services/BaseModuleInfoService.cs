@@ -375,12 +375,14 @@ public abstract class BaseModuleInfoService : IModuleInfoService
             var m1 = BcdToInt(data[1]);
             var d1 = BcdToInt(data[2]);
             if (y1.HasValue && m1.HasValue && m1.Value >= 1 && m1.Value <= 12
-                && d1.HasValue && d1.Value >= 1 && d1.Value <= 31)
+                && d1.HasValue && d1.Value >= 1 && d1.Value <= 31
+                && !(data.Length >= 4 && d1.Value <= 12 && BcdToInt(data[3]) is >= 1 and <= 31))
             {
                 // The BCD check runs only when no ASCII date matched, and the 3-byte layout is
                 // tried before the 4-byte one. Bytes 0x24 0x03 0x15 give the 15th of March 2024. A
-                // 4-byte value whose first three bytes also pass this check is read as YY MM DD
-                // and its fourth byte is ignored.
+                // 4-byte value that also reads as CC YY MM DD is left to the 4-byte layout; any
+                // other whose first three bytes pass this check is read as YY MM DD and its fourth
+                // byte is ignored.
                 year = y1 <= 79 ? 2000 + y1 : 1900 + y1;
                 month = m1;
                 day = d1;
