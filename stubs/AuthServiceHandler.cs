@@ -218,7 +218,7 @@ public sealed class AuthServiceHandler : HttpMessageHandler
             JsonArray Group(Func<Grant, bool> which) => new(mine.Where(which).Select(g => (JsonNode)new JsonObject
             {
                 ["token"] = g.Id, ["at_jwt_value"] = g.Jwt, ["is_valid"] = !g.Revoked && g.ExpiresAt > Now,
-                ["forge_url"] = g.SingleUse, ["expires_at"] = g.ExpiresAt.ToUnixTimeMilliseconds()
+                ["single_use"] = g.SingleUse, ["expires_at"] = g.ExpiresAt.ToUnixTimeMilliseconds()
             }).ToArray());
             return Reply(HttpStatusCode.OK, new JsonObject
             {
@@ -270,13 +270,13 @@ public sealed class AuthServiceHandler : HttpMessageHandler
         return Reply(HttpStatusCode.OK, new { request_id = spend.Id, status = spend.Status });
     }
 
-    /// <summary>The spend to refund is named by its request id, sent as "action".</summary>
+    /// <summary>The spend to refund is named by its request id, sent as "request_id".</summary>
     private HttpResponseMessage Refund(string? bearer, JsonNode body)
     {
         var account = Holder(bearer, out var error);
         if (account is null)
             return Reply(HttpStatusCode.Unauthorized, new { error });
-        if ((string?)body["action"] is not { } requestId || !spends.TryGetValue(requestId, out var spend) || spend.Owner != account)
+        if ((string?)body["request_id"] is not { } requestId || !spends.TryGetValue(requestId, out var spend) || spend.Owner != account)
             return Reply(HttpStatusCode.NotFound, new { error = "Unknown request." });
         if (spend.Status == Refunded)
             return Reply(HttpStatusCode.Conflict, new { error = "Already refunded." });

@@ -142,7 +142,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         using HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
         request.Headers.Authorization = new global::System.Net.Http.Headers.AuthenticationHeaderValue(AuthStrings.agg(), user.IdToken);
         request.Content = JsonContent.Create(credBody);
-        HttpResponseMessage resp = await httpClient.SendAsync(request, cancellationToken);
+        using HttpResponseMessage resp = await httpClient.SendAsync(request, cancellationToken);
 
         if (!resp.IsSuccessStatusCode)
         {

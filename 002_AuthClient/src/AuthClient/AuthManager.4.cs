@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using App.Text;
@@ -73,7 +74,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         }
     }
 
-    /// <summary>Stores e-mail and password details in the signed-in user's record and session.</summary>
+    /// <summary>Stores the e-mail and a salted hash of the password in the signed-in user's record and session.</summary>
     /// <param name="email">E-mail address to store.</param>
     /// <param name="password">Password to store.</param>
     /// <param name="ct">Cancellation.</param>
@@ -87,15 +88,18 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
 
         try
         {
+            // The password itself is never kept: PBKDF2-SHA256 under a random salt, as "salt:hash" in Base64.
+            var salt = RandomNumberGenerator.GetBytes(16);
+            var passwordHash = $"{Convert.ToBase64String(salt)}:{Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(password, salt, 600_000, HashAlgorithmName.SHA256, 32))}";
             var fields = new Dictionary<string, object>
             {
                 [AuthStrings.EmailField()] = new JsonValue<string>(email),
-                [AuthStrings.PasswordField()] = new JsonValue<string>(password),
+                [AuthStrings.PasswordField()] = new JsonValue<string>(passwordHash),
             };
 
             await PatchUserAsync(AuthStrings.UsersPathPrefix() + session.Uid, fields, AuthStrings.RegisterUpdateMask(), ct);
 
-            await UpdateSessionAsync(current => current with { Email = email, Password = password }, ct);
+            await UpdateSessionAsync(current => current with { Email = email, Password = passwordHash }, ct);
 
             return (true, null);
         }

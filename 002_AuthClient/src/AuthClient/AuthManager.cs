@@ -424,16 +424,18 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             if (verified is null)
                 return (false, "Current password is incorrect");
 
-            using var request = new HttpRequestMessage(HttpMethod.Post,
-                $"{AuthBaseUrl}/accounts:update?key={_credentialsProvider.ApiKey}");
-            request.Headers.Add("Authorization", $"Bearer {CurrentSession.IdToken}");
-            request.Content = new StringContent(
-                JsonSerializer.Serialize(new { idToken = CurrentSession.IdToken, email, returnSecureToken = true }),
-                Encoding.UTF8, "application/json");
-
-            using var response = await _resiliencePipeline.ExecuteAsync(
-                async ct => await httpClient.SendAsync(request, ct),
-                cancellationToken);
+            // Each attempt sends a request of its own: a sent request cannot be sent again.
+            var session = CurrentSession;
+            using var response = await _resiliencePipeline.ExecuteAsync(async ct =>
+            {
+                using var request = new HttpRequestMessage(HttpMethod.Post,
+                    $"{AuthBaseUrl}/accounts:update?key={_credentialsProvider.ApiKey}");
+                request.Headers.Add("Authorization", $"Bearer {session.IdToken}");
+                request.Content = new StringContent(
+                    JsonSerializer.Serialize(new { idToken = session.IdToken, email, returnSecureToken = true }),
+                    Encoding.UTF8, "application/json");
+                return await httpClient.SendAsync(request, ct);
+            }, cancellationToken);
             var content = await response.Content.ReadAsStringAsync(cancellationToken);
 
             if (!response.IsSuccessStatusCode)
@@ -470,15 +472,17 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             // Trim drops the separator when either part is empty. For example, ("Ada", "") gives
             // "Ada", and two empty names give "".
             var displayName = $"{firstName} {lastName}".Trim();
-            using var request = new HttpRequestMessage(HttpMethod.Post,
-                $"{AuthBaseUrl}/accounts:update?key={_credentialsProvider.ApiKey}");
-            request.Headers.Add("Authorization", $"Bearer {CurrentSession.IdToken}");
-            request.Content = new StringContent(
-                JsonSerializer.Serialize(new { idToken = CurrentSession.IdToken, displayName, returnSecureToken = true }),
-                Encoding.UTF8, "application/json");
-
-            using var response = await _resiliencePipeline.ExecuteAsync(
-                async ct => await httpClient.SendAsync(request, ct), cancellationToken);
+            var session = CurrentSession;
+            using var response = await _resiliencePipeline.ExecuteAsync(async ct =>
+            {
+                using var request = new HttpRequestMessage(HttpMethod.Post,
+                    $"{AuthBaseUrl}/accounts:update?key={_credentialsProvider.ApiKey}");
+                request.Headers.Add("Authorization", $"Bearer {session.IdToken}");
+                request.Content = new StringContent(
+                    JsonSerializer.Serialize(new { idToken = session.IdToken, displayName, returnSecureToken = true }),
+                    Encoding.UTF8, "application/json");
+                return await httpClient.SendAsync(request, ct);
+            }, cancellationToken);
             var content = await response.Content.ReadAsStringAsync(cancellationToken);
 
             if (!response.IsSuccessStatusCode)
@@ -522,15 +526,17 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             if (verified is null)
                 return (false, "Current password is incorrect");
 
-            using var request = new HttpRequestMessage(HttpMethod.Post,
-                $"{AuthBaseUrl}/accounts:update?key={_credentialsProvider.ApiKey}");
-            request.Headers.Add("Authorization", $"Bearer {CurrentSession.IdToken}");
-            request.Content = new StringContent(
-                JsonSerializer.Serialize(new { idToken = CurrentSession.IdToken, password = newPassword, returnSecureToken = true }),
-                Encoding.UTF8, "application/json");
-
-            using var response = await _resiliencePipeline.ExecuteAsync(
-                async ct => await httpClient.SendAsync(request, ct), cancellationToken);
+            var session = CurrentSession;
+            using var response = await _resiliencePipeline.ExecuteAsync(async ct =>
+            {
+                using var request = new HttpRequestMessage(HttpMethod.Post,
+                    $"{AuthBaseUrl}/accounts:update?key={_credentialsProvider.ApiKey}");
+                request.Headers.Add("Authorization", $"Bearer {session.IdToken}");
+                request.Content = new StringContent(
+                    JsonSerializer.Serialize(new { idToken = session.IdToken, password = newPassword, returnSecureToken = true }),
+                    Encoding.UTF8, "application/json");
+                return await httpClient.SendAsync(request, ct);
+            }, cancellationToken);
             var content = await response.Content.ReadAsStringAsync(cancellationToken);
 
             if (!response.IsSuccessStatusCode)
@@ -652,7 +658,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
 
     /// <inheritdoc />
     public async Task<(bool Success, string? Error)> RefundCreditsAsync(
-        string actionType, string? reason = null, CancellationToken cancellationToken = default)
+        string requestId, string? reason = null, CancellationToken cancellationToken = default)
     {
         if (CurrentSession is null)
             return (false, "No active session found.");
@@ -668,21 +674,22 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         var body = new
         {
             coordinator_id = coordinatorId,
-            action         = actionType,
+            request_id     = requestId,
             reason         = reason ?? "app_denied"
         };
 
-        using var request = new HttpRequestMessage(HttpMethod.Post, $"{_credentialsProvider.BillingV2Url}/refund-credit");
-        request.Headers.Add("Authorization", $"Bearer {CurrentSession.IdToken}");
-        request.Content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
-
+        var session = CurrentSession;
         var refundUid = CurrentSession.Uid;
-        logger.LogInformation("RefundCredits: action={Action}, coordinator={Coordinator}, userId={UserId}, reason={Reason}",
-            actionType, coordinatorId, refundUid, reason ?? "(default)");
+        logger.LogInformation("RefundCredits: request={RequestId}, coordinator={Coordinator}, userId={UserId}, reason={Reason}",
+            requestId, coordinatorId, refundUid, reason ?? "(default)");
 
-        using var response = await _resiliencePipeline.ExecuteAsync(
-            async ct => await httpClient.SendAsync(request, ct),
-            cancellationToken);
+        using var response = await _resiliencePipeline.ExecuteAsync(async ct =>
+        {
+            using var request = new HttpRequestMessage(HttpMethod.Post, $"{_credentialsProvider.BillingV2Url}/refund-credit");
+            request.Headers.Add("Authorization", $"Bearer {session.IdToken}");
+            request.Content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
+            return await httpClient.SendAsync(request, ct);
+        }, cancellationToken);
         var content = await response.Content.ReadAsStringAsync(cancellationToken);
 
         if (!response.IsSuccessStatusCode)
@@ -692,7 +699,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             return (false, TryReadConsumeErrorMessage(content) ?? "Refund failed");
         }
 
-        logger.LogInformation("RefundCredits completed: action={Action}", actionType);
+        logger.LogInformation("RefundCredits completed: request={RequestId}", requestId);
         return (true, null);
     }
 
@@ -765,8 +772,8 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
                 // A token is marked invalid only when is_valid is the JSON literal false. An
                 // absent field leaves it valid.
                 bool isInv   = el.TryGetProperty("is_valid",    out var iv) && iv.ValueKind == JsonValueKind.False;
-                // GetBoolean throws if forge_url is present but not a JSON boolean.
-                bool isSingle = el.TryGetProperty("forge_url",  out var su) && su.GetBoolean();
+                // Only the JSON literal true marks a single-use token.
+                bool isSingle = el.TryGetProperty("single_use", out var su) && su.ValueKind == JsonValueKind.True;
                 var exp      = el.TryGetProperty("expires_at",  out var e) && e.TryGetInt64(out var ms)
                     ? DateTimeOffset.FromUnixTimeMilliseconds(ms).LocalDateTime : (DateTime?)null;
                 // The list response carries no duration, so every listed token reports 0 hours.

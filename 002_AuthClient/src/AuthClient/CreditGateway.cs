@@ -56,20 +56,20 @@ public class CreditGateway
     }
 
     /// <summary>
-    /// The action key is what gets logged under the RequestId placeholder, so refund logs line up
-    /// with spend logs by key.
+    /// Refunds the charge that SpendCreditsAsync returned as RequestId, so refund logs line up
+    /// with spend logs by request.
     /// </summary>
-    public virtual async Task<(bool Success, string? ErrorMessage)> RefundCreditsAsync(string actionKey, string? reason = null, CancellationToken cancellationToken = default)
+    public virtual async Task<(bool Success, string? ErrorMessage)> RefundCreditsAsync(string requestId, string? reason = null, CancellationToken cancellationToken = default)
     {
-        var (success, errorMessage) = await _authManager.RefundCreditsAsync(actionKey, reason, cancellationToken);
+        var (success, errorMessage) = await _authManager.RefundCreditsAsync(requestId, reason, cancellationToken);
         
         if (!success)
         {
-            _logger.LogWarning("Failed to refund credits for request {RequestId}: {Error}", actionKey, errorMessage);
+            _logger.LogWarning("Failed to refund credits for request {RequestId}: {Error}", requestId, errorMessage);
         }
         else
         {
-            _logger.LogInformation("Refunded credits for request {RequestId}. Reason: {Reason}", actionKey, reason ?? "Not specified");
+            _logger.LogInformation("Refunded credits for request {RequestId}. Reason: {Reason}", requestId, reason ?? "Not specified");
         }
 
         return (success, errorMessage);

@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using App.Strings;
 using Xunit;
 
@@ -63,6 +64,24 @@ public class AccountDetailsTests
     }
 
     [Fact]
+    public async Task AccountUpdatesAreRetriedAfterATransientFailure()
+    {
+        using var rig = new AuthRig(admin: true);
+        var flaky = new TransientFailureHandler(rig.Service);
+        using var auth = rig.NewManager(flaky);
+        Assert.True((await auth.LoginAsync(AuthRig.Email, AuthRig.Password)).Success);
+
+        flaky.FailNext = "accounts:update";
+        Assert.Equal((true, null), await auth.UpdateEmailAsync(NewEmail, AuthRig.Password));
+        flaky.FailNext = "accounts:update";
+        Assert.Equal((true, null), await auth.UpdateProfileNamesAsync("Ada", "Lovelace"));
+        flaky.FailNext = "accounts:update";
+        Assert.Equal((true, null), await auth.ChangePasswordAsync(AuthRig.Password, "second-pass2"));
+
+        Assert.Equal((true, null), await auth.ReauthenticateAsync("second-pass2"));
+    }
+
+    [Fact]
     public async Task AccountCallsNeedASession()
     {
         using var rig = new AuthRig(admin: true);
@@ -98,5 +117,50 @@ public class PasswordRuleTests
             (StringCache.CachedStrings[107], StringCache.CachedStrings[108]) = saved;
         }
         Assert.Equal((true, null), await rig.Auth.ReauthenticateAsync(AuthRig.Password));
+    }
+}
+
+/// <summary>
+/// Registering writes the user's profile document, whose URL parts, authorization scheme and field
+/// names are hidden strings: neutral tokens stand in their slots here and are restored afterwards.
+/// </summary>
+[Collection("StringCache")]
+public class RegisterTests : IDisposable
+{
+    private static readonly Dictionary<int, string> Tokens = new()
+    {
+        [112] = "https://n112.test/", [113] = "n113/", [114] = "/n114/", [2180] = "n2180/", [2214] = "n2214", [2123] = "n2123", [2148] = "n2148"
+    };
+
+    private readonly Dictionary<int, string> saved = Tokens.Keys.ToDictionary(slot => slot, slot => StringCache.CachedStrings[slot]);
+
+    public RegisterTests()
+    {
+        foreach (var (slot, token) in Tokens)
+            StringCache.CachedStrings[slot] = token;
+    }
+
+    public void Dispose()
+    {
+        foreach (var (slot, value) in saved)
+            StringCache.CachedStrings[slot] = value;
+    }
+
+    [Fact]
+    public async Task RegisterKeepsOnlyASaltedHashOfThePassword()
+    {
+        using var rig = new AuthRig(admin: true);
+        await rig.SignedInAsync();
+
+        Assert.Equal((true, null), await rig.Auth.RegisterAsync("grace@example.test", "third-pass3", default));
+
+        var session = rig.Session!;
+        using var client = new HttpClient(rig.Service, disposeHandler: false);
+        using var request = new HttpRequestMessage(HttpMethod.Get, "https://n112.test/n113/demo/n114/n2180/" + session.Uid);
+        request.Headers.Authorization = new("Bearer", session.IdToken);
+        var document = JsonNode.Parse(await (await client.SendAsync(request)).Content.ReadAsStringAsync())!;
+        var stored = (string)document["fields"]!["n2148"]!["stringValue"]!;
+        Assert.Equal(("grace@example.test", stored), (session.Email, session.Password));
+        Assert.DoesNotContain("third-pass3", stored);
     }
 }

@@ -1,3 +1,4 @@
+using System.Net;
 using AuthClient;
 using DordeZo.Auth;
 using DordeZo.Auth.Models;
@@ -33,7 +34,7 @@ internal sealed class AuthRig : IDisposable
     }
 
     /// <summary>Another manager over the same store and service, as after a restart.</summary>
-    public AuthManager NewManager(AuthServiceHandler? service = null) =>
+    public AuthManager NewManager(HttpMessageHandler? service = null) =>
         new(Microsoft.Extensions.Options.Options.Create(Options), Store, NullLogger<AuthManager>.Instance,
             new HttpClient(service ?? Service, disposeHandler: false));
 
@@ -49,5 +50,22 @@ internal sealed class AuthRig : IDisposable
     {
         Auth.Dispose();
         Directory.Delete(Folder, recursive: true);
+    }
+}
+
+/// <summary>
+/// Hands requests on to the service, but answers the next request whose path ends in
+/// <see cref="FailNext"/> with 503, as a server's transient failure.
+/// </summary>
+internal sealed class TransientFailureHandler(HttpMessageHandler service) : DelegatingHandler(service)
+{
+    public string? FailNext { get; set; }
+
+    protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+    {
+        if (FailNext is null || !request.RequestUri!.AbsolutePath.EndsWith(FailNext))
+            return base.SendAsync(request, cancellationToken);
+        FailNext = null;
+        return Task.FromResult(new HttpResponseMessage(HttpStatusCode.ServiceUnavailable));
     }
 }

@@ -28,6 +28,24 @@ public class CreditTests
     }
 
     [Fact]
+    public async Task RefundReturnsTheChargeItNamesEvenAfterATransientFailure()
+    {
+        using var rig = new AuthRig(admin: true);
+        var flaky = new TransientFailureHandler(rig.Service);
+        using var auth = rig.NewManager(flaky);
+        Assert.True((await auth.LoginAsync(AuthRig.Email, AuthRig.Password)).Success);
+        rig.Service.SetCredits(AuthRig.Email, 4);
+        var first = (await auth.SpendCreditsAsync(DordeZoActions.Esp32Debug)).RequestId!;
+        var second = (await auth.SpendCreditsAsync(DordeZoActions.Esp32Debug)).RequestId!;
+
+        flaky.FailNext = "refund-credit";
+        Assert.Equal((true, null), await new CreditGateway(auth, NullLogger<CreditGateway>.Instance).RefundCreditsAsync(first));
+
+        Assert.Equal(CreditSpendStatuses.Refunded, await auth.GetCreditSpendStatusAsync(first));
+        Assert.NotEqual(CreditSpendStatuses.Refunded, await auth.GetCreditSpendStatusAsync(second));
+    }
+
+    [Fact]
     public async Task SpendAndRefundRefusals()
     {
         using var rig = new AuthRig(admin: true);
