@@ -125,26 +125,12 @@ public class PasswordRuleTests
 /// names are hidden strings: neutral tokens stand in their slots here and are restored afterwards.
 /// </summary>
 [Collection("StringCache")]
-public class RegisterTests : IDisposable
+public class RegisterTests() : NeutralTokenTests(Tokens)
 {
     private static readonly Dictionary<int, string> Tokens = new()
     {
         [112] = "https://n112.test/", [113] = "n113/", [114] = "/n114/", [2180] = "n2180/", [2214] = "n2214", [2123] = "n2123", [2148] = "n2148"
     };
-
-    private readonly Dictionary<int, string> saved = Tokens.Keys.ToDictionary(slot => slot, slot => StringCache.CachedStrings[slot]);
-
-    public RegisterTests()
-    {
-        foreach (var (slot, token) in Tokens)
-            StringCache.CachedStrings[slot] = token;
-    }
-
-    public void Dispose()
-    {
-        foreach (var (slot, value) in saved)
-            StringCache.CachedStrings[slot] = value;
-    }
 
     [Fact]
     public async Task RegisterKeepsOnlyASaltedHashOfThePassword()

@@ -1,4 +1,5 @@
 using System.Net;
+using App.Strings;
 using AuthClient;
 using DordeZo.Auth;
 using DordeZo.Auth.Models;
@@ -67,5 +68,24 @@ internal sealed class TransientFailureHandler(HttpMessageHandler service) : Dele
             return base.SendAsync(request, cancellationToken);
         FailNext = null;
         return Task.FromResult(new HttpResponseMessage(HttpStatusCode.ServiceUnavailable));
+    }
+}
+
+/// <summary>Puts neutral tokens into hidden-string slots for each test and restores the slots afterwards.</summary>
+public abstract class NeutralTokenTests : IDisposable
+{
+    private readonly Dictionary<int, string> saved;
+
+    protected NeutralTokenTests(Dictionary<int, string> tokens)
+    {
+        saved = tokens.Keys.ToDictionary(slot => slot, slot => StringCache.CachedStrings[slot]);
+        foreach (var (slot, token) in tokens)
+            StringCache.CachedStrings[slot] = token;
+    }
+
+    public void Dispose()
+    {
+        foreach (var (slot, value) in saved)
+            StringCache.CachedStrings[slot] = value;
     }
 }

@@ -1,4 +1,3 @@
-using App.Strings;
 using AuthClient;
 using DordeZo.Auth;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -146,26 +145,12 @@ public class CreditTests
 /// parts, the authorization scheme and the confirmed status) and restore them afterwards.
 /// </summary>
 [Collection("StringCache")]
-public class CreditServiceTests : IDisposable
+public class CreditServiceTests() : NeutralTokenTests(Tokens)
 {
     private static readonly Dictionary<int, string> Tokens = new()
     {
         [112] = "https://n112.test/", [113] = "n113/", [114] = "/n114/", [2180] = "n2180/", [2214] = "n2214", [2114] = "n2114"
     };
-
-    private readonly Dictionary<int, string> saved = Tokens.Keys.ToDictionary(slot => slot, slot => StringCache.CachedStrings[slot]);
-
-    public CreditServiceTests()
-    {
-        foreach (var (slot, token) in Tokens)
-            StringCache.CachedStrings[slot] = token;
-    }
-
-    public void Dispose()
-    {
-        foreach (var (slot, value) in saved)
-            StringCache.CachedStrings[slot] = value;
-    }
 
     [Theory]
     [InlineData(true, 3)]
