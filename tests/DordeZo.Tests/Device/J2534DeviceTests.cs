@@ -8,7 +8,7 @@ namespace DordeZo.Tests.Device;
 [Collection("StringCache")]
 public class J2534DeviceTests : IDisposable
 {
-    // Stm32Token1..3 and Esp32Token1..3 in StringCache.3.cs, here given neutral tokens.
+    // Stm32Token1..3 and Esp32Token1..3 in StringCache.Placeholder.cs, here given neutral tokens.
     private static readonly int[] Slots = [2167, 2168, 2169, 2126, 2127, 2128];
     private readonly string[] _saved = Slots.Select(i => StringCache.CachedStrings[i]).ToArray();
 

@@ -4,8 +4,9 @@ namespace App.Strings
     {
         /// <summary>
         /// The table's bytes are not part of these sources. Data is a zero-filled placeholder as long as
-        /// the chain of StringCache.2.cs (it ends at 52434), and CachedStrings has a slot for every
-        /// accessor, the highest being 2320. The accessors below read an empty range, so they return "".
+        /// the chain of StringCache.Entries1457To1807.cs (it ends at 52434), and CachedStrings has a
+        /// slot for every accessor, the highest being 2320. The accessors below read an empty range,
+        /// so they return "".
         /// </summary>
         static StringCache()
         {
