@@ -113,11 +113,11 @@ public static class GfwiFileService
             xorKey = data[offset++];
         }
 
-        if (data.Length - offset < (long)payloadLen)
+        if (data.Length - offset < payloadLen)
             throw new InvalidDataException("Compressed length mismatch");
         // Checked before decompression so the bound passed to ZLibDecompress fits in an array; the
         // header's original length also caps how much output is accepted.
-        if (originalLen > (uint)Array.MaxLength)
+        if (originalLen > Array.MaxLength)
             throw new InvalidDataException("Original length mismatch");
         var payload = new byte[(int)payloadLen];
 
@@ -132,7 +132,7 @@ public static class GfwiFileService
         var json = ZLibDecompress(payload, originalLen);
         // Decompression stops with an error only when output exceeds the declared length, so a
         // shorter result is caught here.
-        if (json.Length != (long)originalLen)
+        if (json.Length != originalLen)
             throw new InvalidDataException("Original length mismatch");
         // The CRC covers the uncompressed JSON, so it is checked after unscrambling and
         // decompressing, not against the stored bytes.
