@@ -393,7 +393,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
     /// </summary>
     private async Task<ApiResponse> CallFunctionAsync(string name, object payload, string? idToken, CancellationToken cancellationToken)
     {
-        var url = $"https://{FirestoreProjectId}-{_credentialsProvider.ProjectId}.cloudfunctions.net/{name}";
+        var url = $"https://{FunctionsRegion}-{_credentialsProvider.ProjectId}.cloudfunctions.net/{name}";
         int status = 0;
         try
         {

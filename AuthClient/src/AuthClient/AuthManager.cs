@@ -29,7 +29,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
     private const string AuthBaseUrl = "https://identitytoolkit.googleapis.com/v1";
     private const string TokenBaseUrl = "https://securetoken.googleapis.com/v1";
     private const string FirestoreBaseUrl = "https://firestore.googleapis.com/v1";
-    private const string FirestoreProjectId = "us-central1";
+    private const string FunctionsRegion = "us-central1";
 
     /// <summary>
     /// Keys into the secure credential store. Renaming one leaves previously stored values

@@ -8,5 +8,5 @@ internal static class Constants
     public const string LocalAppDataFolder = "DordeZo";
 
     /// <summary>The folder that holds the encrypted credential files.</summary>
-    public const string CredentialFileName = "credentials";
+    public const string CredentialFolderName = "credentials";
 }

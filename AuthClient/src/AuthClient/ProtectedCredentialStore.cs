@@ -32,7 +32,7 @@ public sealed class ProtectedCredentialStore : DordeZo.Auth.ISecureCredentialSto
             ?? Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                 Constants.LocalAppDataFolder,
-                Constants.CredentialFileName);
+                Constants.CredentialFolderName);
 
         // Creates the folder up front so Save can write without checking; does nothing if it
         // already exists.
