@@ -48,7 +48,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         return await response.Content.ReadFromJsonAsync<StoredUser>(ct);
     }
 
-    public async Task<(bool ok, string? er)> UpdateEmailAsync(CancellationToken ct, string email)
+    public async Task<(bool ok, string? error)> UpdateEmailAsync(CancellationToken ct, string email)
     {
         var session = await GetSessionAsync(ct);
         if (session == null) return (false, AuthStrings.agl());
@@ -56,11 +56,11 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         var record = await FetchFlaggedRecordAsync(session.Email, email, ct);
         if (record == null) return (false, AuthStrings.ajp());
 
-        await UpdateSessionAsync(n => n with { Email = record.Email }, ct);
+        await UpdateSessionAsync(current => current with { Email = record.Email }, ct);
         return (true, null);
     }
 
-    public async Task<(bool ok, string? er)> UpdateDisplayNameAsync(CancellationToken ct, string displayName, string alias)
+    public async Task<(bool ok, string? error)> UpdateDisplayNameAsync(CancellationToken ct, string displayName, string alias)
     {
         var session = await GetSessionAsync(ct);
         if (session == null) return (false, AuthStrings.agl());
@@ -111,9 +111,9 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         }
     }
 
-    private async Task<T?> SendAndReadAsync<T>(object context, string key, CancellationToken ct) where T : class
+    private async Task<T?> SendAndReadAsync<T>(object context, string route, CancellationToken ct) where T : class
     {
-        var url = $"{AuthStrings.ajk()}{AuthStrings.ajl()}{key}{AuthStrings.ajm()}{_credentialsProvider.GetClientId()}";
+        var url = $"{AuthStrings.ajk()}{AuthStrings.ajl()}{route}{AuthStrings.ajm()}{_credentialsProvider.GetClientId()}";
 
         try
         {

@@ -495,8 +495,8 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             var newToken = doc.RootElement.GetProperty("idToken").GetString()!;
             // Only the ID token changes in memory. The new name reaches only persistence.
             CurrentSession = CurrentSession with { IdToken = newToken };
-            var response2 = new TokenResponse(newToken, CurrentSession.RefreshToken ?? "", CurrentSession.Email, displayName, CurrentSession.Uid, CurrentSession.EmailVerified);
-            await PersistSessionAsync(response2, CurrentSession.StealthMode, cancellationToken);
+            var updatedToken = new TokenResponse(newToken, CurrentSession.RefreshToken ?? "", CurrentSession.Email, displayName, CurrentSession.Uid, CurrentSession.EmailVerified);
+            await PersistSessionAsync(updatedToken, CurrentSession.StealthMode, cancellationToken);
 
             logger.LogInformation("Display name updated successfully");
             return (true, null);
@@ -548,8 +548,8 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
             var doc      = JsonDocument.Parse(content);
             var newToken = doc.RootElement.GetProperty("idToken").GetString()!;
             CurrentSession = CurrentSession with { IdToken = newToken };
-            var response2 = new TokenResponse(newToken, CurrentSession.RefreshToken ?? "", CurrentSession.Email, null, CurrentSession.Uid, false);
-            await PersistSessionAsync(response2, CurrentSession.StealthMode, cancellationToken);
+            var updatedToken = new TokenResponse(newToken, CurrentSession.RefreshToken ?? "", CurrentSession.Email, null, CurrentSession.Uid, false);
+            await PersistSessionAsync(updatedToken, CurrentSession.StealthMode, cancellationToken);
 
             logger.LogInformation("Password changed successfully");
             return (true, null);
