@@ -187,7 +187,7 @@ public sealed partial class AuthManager : IAuthManager, IDisposable
         {
             // Usage logging is best effort; any failure is logged at debug and never reaches the
             // caller.
-            logger.LogDebug(ex, AuthStrings.aku(), Array.Empty<object>());
+            logger.LogDebug(ex, AuthStrings.aku());
         }
     }
 
