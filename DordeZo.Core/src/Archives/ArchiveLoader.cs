@@ -49,14 +49,14 @@ public static class ArchiveLoader
 
     private static readonly Dictionary<byte, string[]> NameMarkers = new()
     {
-        [(byte) 64] =
+        [64] =
         [
             StringCache.Variant64Marker1(),
             StringCache.Variant64Marker2(),
             StringCache.Variant64Marker3(),
             StringCache.Variant64Marker4()
         ],
-        [(byte) 96] =
+        [96] =
         [
             StringCache.Variant96Marker1(),
             StringCache.Variant96Marker2(),
@@ -64,7 +64,7 @@ public static class ArchiveLoader
             StringCache.Variant96Marker4(),
             StringCache.Variant96Marker5()
         ],
-        [(byte) 128] =
+        [128] =
         [
             StringCache.Variant128Marker1(),
             StringCache.Variant128Marker2(),
@@ -73,24 +73,24 @@ public static class ArchiveLoader
             StringCache.Variant128Marker5(),
             StringCache.Variant128Marker6()
         ],
-        [(byte) 16] =
+        [16] =
         [
             StringCache.Variant16Marker1(),
             StringCache.Variant16Marker2(),
             StringCache.Variant16Marker3()
         ],
-        [(byte) 100] =
+        [100] =
         [
             StringCache.Variant100Marker1(),
             StringCache.Variant100Marker2(),
             StringCache.Variant100Marker3()
         ],
-        [(byte) 40] =
+        [40] =
         [
             StringCache.Variant40Marker1(),
             StringCache.Variant40Marker2()
         ],
-        [(byte) 144] =
+        [144] =
         [
             StringCache.Variant144Marker1(),
             StringCache.Variant144Marker2()
@@ -128,7 +128,7 @@ public static class ArchiveLoader
             }
         }
         List<int> bankValues = CollectBankValues(container);
-        ArchiveEntry? descriptorEntry = entries.FirstOrDefault((ArchiveEntry s) => string.Equals(Path.GetFileName(s.GetName()), StringCache.DescriptorFileName(), StringComparison.OrdinalIgnoreCase));
+        ArchiveEntry? descriptorEntry = entries.FirstOrDefault(s => string.Equals(Path.GetFileName(s.GetName()), StringCache.DescriptorFileName(), StringComparison.OrdinalIgnoreCase));
         TableHeader? header = null;
         string? headerText = null;
         bool fromDescriptor = false;
@@ -357,7 +357,7 @@ public static class ArchiveLoader
 
     private static ArchiveEntry? FindMetadataEntry(IReadOnlyList<ArchiveEntry> entries)
     {
-        return entries.FirstOrDefault((ArchiveEntry s) => s.GetName().EndsWith(StringCache.MetadataSuffix(), StringComparison.OrdinalIgnoreCase));
+        return entries.FirstOrDefault(s => s.GetName().EndsWith(StringCache.MetadataSuffix(), StringComparison.OrdinalIgnoreCase));
     }
 
     private static int ScoreContainer(ContainerFile container)
@@ -390,7 +390,7 @@ public static class ArchiveLoader
     {
         return (from s in container.GetEntries()
                 where s.GetKind() == 176 && s.GetValue() != 0
-                select (int)s.GetValue()).Distinct().OrderBy((int s) => s)
+                select (int)s.GetValue()).Distinct().OrderBy(s => s)
             .ToList();
     }
 
@@ -399,7 +399,7 @@ public static class ArchiveLoader
         Dictionary<int, ChunkInfo> chunks = new Dictionary<int, ChunkInfo>();
         uint? version = null;
         int? size = null;
-        foreach (ContainerEntry item in container.GetEntries().OrderBy((ContainerEntry s) => s.GetSequence()))
+        foreach (ContainerEntry item in container.GetEntries().OrderBy(s => s.GetSequence()))
         {
             switch (item.GetKind())
             {
@@ -431,11 +431,8 @@ public static class ArchiveLoader
         int nextCode = 1;
         Dictionary<string, int> nameIndex = BuildNameIndex(table, bankValues);
         Dictionary<int, List<int>> codesBySize = new Dictionary<int, List<int>>();
-        foreach (var item in chunks)
+        foreach (var (bank, chunk) in chunks)
         {
-            item.Deconstruct(out var key, out var value);
-            int bank = key;
-            ChunkInfo chunk = value;
             int? chunkSize = chunk.GetSize();
             if (chunkSize.HasValue && chunkSize.Value > 0)
             {
@@ -480,7 +477,7 @@ public static class ArchiveLoader
             variants.TryGetValue(entry.GetName(), out var variant);
             list.Add(new Candidate(code.Value, entry.GetName(), entry.Payload.Length, entry.Payload, entry.Origin, variant));
         }
-        list.Sort((Candidate left, Candidate right) => left.GetCode().CompareTo(right.GetCode()));
+        list.Sort((left, right) => left.GetCode().CompareTo(right.GetCode()));
         return list;
     }
 
@@ -510,10 +507,10 @@ public static class ArchiveLoader
             dictionary[StringCache.ImageNameKey()] = table.GetName();
         }
         dictionary[StringCache.VariantCountKey()] = variants.Count;
-        dictionary[StringCache.VariantOneCountKey()] = variants.Values.Count((HeaderInfo v) => v.GetKind() == HeaderKind.VariantOne);
-        dictionary[StringCache.VariantTwoCountKey()] = variants.Values.Count((HeaderInfo v) => v.GetKind() == HeaderKind.VariantTwo);
-        dictionary[StringCache.VariantThreeCountKey()] = variants.Values.Count((HeaderInfo v) => v.GetKind() == HeaderKind.VariantThree);
-        dictionary[StringCache.VariantFourCountKey()] = variants.Values.Count((HeaderInfo v) => v.GetKind() == HeaderKind.VariantFour);
+        dictionary[StringCache.VariantOneCountKey()] = variants.Values.Count(v => v.GetKind() == HeaderKind.VariantOne);
+        dictionary[StringCache.VariantTwoCountKey()] = variants.Values.Count(v => v.GetKind() == HeaderKind.VariantTwo);
+        dictionary[StringCache.VariantThreeCountKey()] = variants.Values.Count(v => v.GetKind() == HeaderKind.VariantThree);
+        dictionary[StringCache.VariantFourCountKey()] = variants.Values.Count(v => v.GetKind() == HeaderKind.VariantFour);
         return dictionary;
     }
 
@@ -521,7 +518,7 @@ public static class ArchiveLoader
     {
         List<byte> list = [];
         HashSet<byte> seen = [];
-        foreach (ContainerEntry item in container.GetEntries().OrderBy((ContainerEntry s) => s.GetSequence()))
+        foreach (ContainerEntry item in container.GetEntries().OrderBy(s => s.GetSequence()))
         {
             if (item.GetKind() == 1)
             {
@@ -562,7 +559,7 @@ public static class ArchiveLoader
         string joined = string.Join(StringCache.CachedString373(), list).ToLowerInvariant();
         foreach (var (code, markers) in NameMarkers)
         {
-            if (markers.Any((string t) => joined.Contains(t, StringComparison.Ordinal)))
+            if (markers.Any(t => joined.Contains(t, StringComparison.Ordinal)))
             {
                 return code;
             }
@@ -612,7 +609,7 @@ public static class ArchiveLoader
         {
             return dictionary;
         }
-        List<string> list = names.Where((string s) => !string.IsNullOrWhiteSpace(s)).Select((string s) => s.Trim())
+        List<string> list = names.Where(s => !string.IsNullOrWhiteSpace(s)).Select(s => s.Trim())
             .ToList();
         for (int i = 0; i < Math.Min(bankValues.Count, list.Count); i++)
         {
@@ -644,8 +641,8 @@ public static class ArchiveLoader
 
     private static int? MatchBySize(int length, Dictionary<int, List<int>> codesBySize, HashSet<int> used)
     {
-        List<int> list = codesBySize.Where((KeyValuePair<int, List<int>> kvp) => Math.Abs(kvp.Key - length) <= 32)
-            .SelectMany((KeyValuePair<int, List<int>> kvp) => kvp.Value).Where((int s) => !used.Contains(s)).ToList();
+        List<int> list = codesBySize.Where(kvp => Math.Abs(kvp.Key - length) <= 32)
+            .SelectMany(kvp => kvp.Value).Where(s => !used.Contains(s)).ToList();
         if (list.Count != 1)
         {
             return null;
