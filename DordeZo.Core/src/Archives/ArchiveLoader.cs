@@ -211,9 +211,9 @@ public static class ArchiveLoader
         }
         if (Directory.Exists(path))
         {
-            foreach (string item in from a in Directory.EnumerateFiles(path, StringCache.AllFilesPattern(), SearchOption.AllDirectories)
-                     orderby a
-                     select a)
+            foreach (string item in from file in Directory.EnumerateFiles(path, StringCache.AllFilesPattern(), SearchOption.AllDirectories)
+                     orderby file
+                     select file)
             {
                 byte[] data = File.ReadAllBytes(item);
                 if (data.Length != 0)
@@ -240,9 +240,9 @@ public static class ArchiveLoader
         {
             using ZipArchive zipArchive = ZipFile.OpenRead(path);
             List<ArchiveEntry> list = new List<ArchiveEntry>();
-            foreach (ZipArchiveEntry item in from c in zipArchive.Entries
-                     where !string.IsNullOrEmpty(c.Name) && c.Length > 0
-                     select c)
+            foreach (ZipArchiveEntry item in from zipEntry in zipArchive.Entries
+                     where !string.IsNullOrEmpty(zipEntry.Name) && zipEntry.Length > 0
+                     select zipEntry)
             {
                 using Stream entryStream = item.Open();
                 using MemoryStream memoryStream = new MemoryStream();
@@ -260,12 +260,12 @@ public static class ArchiveLoader
 
     private static IReadOnlyList<ArchiveEntry> ScanLocalHeaders(string path)
     {
-        byte[] array = File.ReadAllBytes(path);
+        byte[] fileBytes = File.ReadAllBytes(path);
         List<ArchiveEntry> list = new List<ArchiveEntry>();
         int next;
-        for (int offset = 0; offset + 30 <= array.Length; offset = next)
+        for (int offset = 0; offset + 30 <= fileBytes.Length; offset = next)
         {
-            uint signature = BinaryPrimitives.ReadUInt32LittleEndian(array.AsSpan(offset, 4));
+            uint signature = BinaryPrimitives.ReadUInt32LittleEndian(fileBytes.AsSpan(offset, 4));
             if (signature == 0x2014b50u || signature == 0x6054b50u)
             {
                 break;
@@ -274,12 +274,12 @@ public static class ArchiveLoader
             {
                 throw new InvalidDataException(StringCache.InvalidLocalHeaderMessage() + offset.ToString(StringCache.HexOffsetFormat()));
             }
-            ushort flags = BinaryPrimitives.ReadUInt16LittleEndian(array.AsSpan(offset + 6, 2));
-            ushort method = BinaryPrimitives.ReadUInt16LittleEndian(array.AsSpan(offset + 8, 2));
-            uint compressedSize = BinaryPrimitives.ReadUInt32LittleEndian(array.AsSpan(offset + 18, 4));
-            uint uncompressedSize = BinaryPrimitives.ReadUInt32LittleEndian(array.AsSpan(offset + 22, 4));
-            ushort nameLength = BinaryPrimitives.ReadUInt16LittleEndian(array.AsSpan(offset + 26, 2));
-            ushort extraLength = BinaryPrimitives.ReadUInt16LittleEndian(array.AsSpan(offset + 28, 2));
+            ushort flags = BinaryPrimitives.ReadUInt16LittleEndian(fileBytes.AsSpan(offset + 6, 2));
+            ushort method = BinaryPrimitives.ReadUInt16LittleEndian(fileBytes.AsSpan(offset + 8, 2));
+            uint compressedSize = BinaryPrimitives.ReadUInt32LittleEndian(fileBytes.AsSpan(offset + 18, 4));
+            uint uncompressedSize = BinaryPrimitives.ReadUInt32LittleEndian(fileBytes.AsSpan(offset + 22, 4));
+            ushort nameLength = BinaryPrimitives.ReadUInt16LittleEndian(fileBytes.AsSpan(offset + 26, 2));
+            ushort extraLength = BinaryPrimitives.ReadUInt16LittleEndian(fileBytes.AsSpan(offset + 28, 2));
             if ((flags & 1) != 0)
             {
                 throw new InvalidDataException(StringCache.EncryptedEntryMessage());
@@ -291,16 +291,16 @@ public static class ArchiveLoader
             int nameOffset = offset + 30;
             int dataOffset = nameOffset + nameLength + extraLength;
             next = checked(dataOffset + (int)compressedSize);
-            if (next > array.Length)
+            if (next > fileBytes.Length)
             {
                 throw new InvalidDataException(StringCache.EntryOverflowMessage());
             }
-            string text = Encoding.UTF8.GetString(array, nameOffset, nameLength).Replace('\\', '/');
-            string fileName = Path.GetFileName(text);
+            string entryPath = Encoding.UTF8.GetString(fileBytes, nameOffset, nameLength).Replace('\\', '/');
+            string fileName = Path.GetFileName(entryPath);
             if (!string.IsNullOrEmpty(fileName) && compressedSize > 0)
             {
-                byte[] data = Decompress(array.AsSpan(dataOffset, (int)compressedSize), method, checked((int)uncompressedSize));
-                list.Add(new ArchiveEntry(fileName, data, text));
+                byte[] data = Decompress(fileBytes.AsSpan(dataOffset, (int)compressedSize), method, checked((int)uncompressedSize));
+                list.Add(new ArchiveEntry(fileName, data, entryPath));
             }
         }
         return list;
@@ -323,15 +323,15 @@ public static class ArchiveLoader
         return memoryStream.ToArray();
     }
 
-    private static (ArchiveEntry? Entry, ContainerFile? Metadata) SelectContainer(IReadOnlyList<ArchiveEntry> entries)
+    private static (ArchiveEntry? Entry, ContainerFile? Container) SelectContainer(IReadOnlyList<ArchiveEntry> entries)
     {
         ArchiveEntry? bestEntry = null;
         ContainerFile? bestContainer = null;
         int bestScore = -1;
         foreach (ArchiveEntry item in entries)
         {
-            string text = Path.GetExtension(item.GetName()).ToLowerInvariant();
-            if (!string.IsNullOrEmpty(text) && !SupportedExtensions.Contains(text))
+            string extension = Path.GetExtension(item.GetName()).ToLowerInvariant();
+            if (!string.IsNullOrEmpty(extension) && !SupportedExtensions.Contains(extension))
             {
                 continue;
             }
@@ -352,7 +352,7 @@ public static class ArchiveLoader
                 bestContainer = container;
             }
         }
-        return (Entry: bestEntry, Metadata: bestContainer);
+        return (Entry: bestEntry, Container: bestContainer);
     }
 
     private static ArchiveEntry? FindMetadataEntry(IReadOnlyList<ArchiveEntry> entries)
@@ -362,11 +362,11 @@ public static class ArchiveLoader
 
     private static int ScoreContainer(ContainerFile container)
     {
-        HashSet<int> hashSet = new HashSet<int>(from s in container.GetEntries()
+        HashSet<int> kinds = new HashSet<int>(from s in container.GetEntries()
                                                 select s.GetKind());
         int score = container.GetEntries().Count;
-        score += 250 * hashSet.Intersect(KnownRecordTypes).Count();
-        if (hashSet.Overlaps(PreferredRecordTypes))
+        score += 250 * kinds.Intersect(KnownRecordTypes).Count();
+        if (kinds.Overlaps(PreferredRecordTypes))
         {
             score += 750;
         }
@@ -424,12 +424,12 @@ public static class ArchiveLoader
         return chunks;
     }
 
-    private static List<Candidate> BuildCandidates(IReadOnlyList<ArchiveEntry> entries, ArchiveEntry containerEntry, ArchiveEntry? tableEntry, IReadOnlyList<int> bankValues, IReadOnlyDictionary<int, ChunkInfo> chunks, ImageInfo? table, IReadOnlyDictionary<string, HeaderInfo> variants)
+    private static List<Candidate> BuildCandidates(IReadOnlyList<ArchiveEntry> entries, ArchiveEntry containerEntry, ArchiveEntry? metadataEntry, IReadOnlyList<int> bankValues, IReadOnlyDictionary<int, ChunkInfo> chunks, ImageInfo? imageInfo, IReadOnlyDictionary<string, HeaderInfo> variants)
     {
         List<Candidate> list = [];
         HashSet<int> used = [];
         int nextCode = 1;
-        Dictionary<string, int> nameIndex = BuildNameIndex(table, bankValues);
+        Dictionary<string, int> nameIndex = BuildNameIndex(imageInfo, bankValues);
         Dictionary<int, List<int>> codesBySize = new Dictionary<int, List<int>>();
         foreach (var (bank, chunk) in chunks)
         {
@@ -445,12 +445,12 @@ public static class ArchiveLoader
         }
         foreach (ArchiveEntry entry in entries)
         {
-            if (entry == containerEntry || entry == tableEntry)
+            if (entry == containerEntry || entry == metadataEntry)
             {
                 continue;
             }
-            string ctx = Path.GetExtension(entry.GetName()).ToLowerInvariant();
-            if (!SupportedExtensions.Contains(ctx) || entry.Payload.Length == 0)
+            string extension = Path.GetExtension(entry.GetName()).ToLowerInvariant();
+            if (!SupportedExtensions.Contains(extension) || entry.Payload.Length == 0)
             {
                 continue;
             }
@@ -481,17 +481,17 @@ public static class ArchiveLoader
         return list;
     }
 
-    private static Dictionary<string, HeaderInfo> ReadVariants(IReadOnlyList<ArchiveEntry> entries, ArchiveEntry containerEntry, ArchiveEntry? tableEntry)
+    private static Dictionary<string, HeaderInfo> ReadVariants(IReadOnlyList<ArchiveEntry> entries, ArchiveEntry containerEntry, ArchiveEntry? metadataEntry)
     {
         Dictionary<string, HeaderInfo> dictionary = new Dictionary<string, HeaderInfo>(StringComparer.OrdinalIgnoreCase);
         foreach (ArchiveEntry item in entries)
         {
-            if (item == containerEntry || item == tableEntry)
+            if (item == containerEntry || item == metadataEntry)
             {
                 continue;
             }
-            string ctx = Path.GetExtension(item.GetName()).ToLowerInvariant();
-            if (SupportedExtensions.Contains(ctx) && BinaryHeaderReader.TryParse(item.Payload.Span, out var info))
+            string extension = Path.GetExtension(item.GetName()).ToLowerInvariant();
+            if (SupportedExtensions.Contains(extension) && BinaryHeaderReader.TryParse(item.Payload.Span, out var info))
             {
                 dictionary[item.GetName()] = info;
             }
@@ -499,12 +499,12 @@ public static class ArchiveLoader
         return dictionary;
     }
 
-    private static IReadOnlyDictionary<string, object> BuildAttributes(ImageInfo? table, IReadOnlyDictionary<string, HeaderInfo> variants)
+    private static IReadOnlyDictionary<string, object> BuildAttributes(ImageInfo? imageInfo, IReadOnlyDictionary<string, HeaderInfo> variants)
     {
         Dictionary<string, object> dictionary = [];
-        if (table != null)
+        if (imageInfo != null)
         {
-            dictionary[StringCache.ImageNameKey()] = table.GetName();
+            dictionary[StringCache.ImageNameKey()] = imageInfo.GetName();
         }
         dictionary[StringCache.VariantCountKey()] = variants.Count;
         dictionary[StringCache.VariantOneCountKey()] = variants.Values.Count(v => v.GetKind() == HeaderKind.VariantOne);
@@ -533,7 +533,7 @@ public static class ArchiveLoader
         return list;
     }
 
-    private static byte? DetectCodeFromNames(ArchiveEntry containerEntry, ImageInfo? table, IReadOnlyList<ArchiveEntry> entries)
+    private static byte? DetectCodeFromNames(ArchiveEntry containerEntry, ImageInfo? imageInfo, IReadOnlyList<ArchiveEntry> entries)
     {
         List<string> list =
         [
@@ -544,9 +544,9 @@ public static class ArchiveLoader
         {
             list.Add(item.GetName());
         }
-        if (table?.GetHeader() != null)
+        if (imageInfo?.GetHeader() != null)
         {
-            ImageHeader header = table.GetHeader();
+            ImageHeader header = imageInfo.GetHeader();
             list.Add(header.GetVendor());
             list.Add(header.GetModel());
             list.Add(header.GetProduct());
@@ -571,28 +571,28 @@ public static class ArchiveLoader
     {
         string input = Path.GetFileNameWithoutExtension(name);
         Match match = Regex.Match(input, StringCache.NumberPattern());
-        if (match.Success && int.TryParse(match.Groups[1].Value, out var result) && result > 0 && result < 256)
+        if (match.Success && int.TryParse(match.Groups[1].Value, out var number) && number > 0 && number < 256)
         {
-            return result;
+            return number;
         }
         match = Regex.Match(input, StringCache.NamedNumberPattern(), RegexOptions.IgnoreCase);
-        if (match.Success && int.TryParse(match.Groups[1].Value, out var result2) && result2 > 0 && result2 < 256)
+        if (match.Success && int.TryParse(match.Groups[1].Value, out var namedNumber) && namedNumber > 0 && namedNumber < 256)
         {
-            return result2;
+            return namedNumber;
         }
         return null;
     }
 
-    private static Dictionary<string, int> BuildNameIndex(ImageInfo? table, IReadOnlyList<int> bankValues)
+    private static Dictionary<string, int> BuildNameIndex(ImageInfo? imageInfo, IReadOnlyList<int> bankValues)
     {
         Dictionary<string, int> dictionary = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-        if (table == null || bankValues.Count == 0)
+        if (imageInfo == null || bankValues.Count == 0)
         {
             return dictionary;
         }
-        if (table.GetSymbols().Count > 0)
+        if (imageInfo.GetSymbols().Count > 0)
         {
-            foreach (ImageSymbol item in table.GetSymbols())
+            foreach (ImageSymbol item in imageInfo.GetSymbols())
             {
                 if (item.GetId() > 0 && !string.IsNullOrWhiteSpace(item.GetName()) && bankValues.Contains(item.GetId()))
                 {
@@ -604,7 +604,7 @@ public static class ArchiveLoader
                 return dictionary;
             }
         }
-        IReadOnlyList<string> names = table.GetHeader().GetNames();
+        IReadOnlyList<string> names = imageInfo.GetHeader().GetNames();
         if (names == null || names.Count <= 0)
         {
             return dictionary;
@@ -624,14 +624,14 @@ public static class ArchiveLoader
         {
             return null;
         }
-        string[] array =
+        string[] names =
         [
             entry.GetName(),
             Path.GetFileName(entry.Origin ?? StringCache.CachedString583())
         ];
-        foreach (string text in array)
+        foreach (string name in names)
         {
-            if (nameIndex.TryGetValue(text, out var value) && !used.Contains(value))
+            if (nameIndex.TryGetValue(name, out var value) && !used.Contains(value))
             {
                 return value;
             }
