@@ -42,7 +42,7 @@ public static class ImageInfoReader
     {
         var result = new List<string>();
         int current = -1;
-        var builder = new System.Text.StringBuilder();
+        var builder = new StringBuilder();
 
         for (int i = 0; i < data.Length; i++)
         {
@@ -72,24 +72,24 @@ public static class ImageInfoReader
 
     private static ImageHeader ExtractHeader(int frameDataLength, List<string> strings, ReadOnlySpan<byte> data)
     {
-        string fla1 = strings.Count > 0 ? strings[0] : StringCache.CachedString583();
-        string fla2 = strings.Count > 1 ? strings[1] : StringCache.CachedString583();
-        string png1 = strings.Count > 2 ? strings[2] : StringCache.CachedString583();
-        string png2 = strings.Count > 3 ? strings[3] : StringCache.CachedString583();
+        string vendor = strings.Count > 0 ? strings[0] : StringCache.CachedString583();
+        string model = strings.Count > 1 ? strings[1] : StringCache.CachedString583();
+        string product = strings.Count > 2 ? strings[2] : StringCache.CachedString583();
+        string revision = strings.Count > 3 ? strings[3] : StringCache.CachedString583();
         // Strings past the first four become frame labels; fewer than five strings give an empty
         // array.
         var frameLabels = strings.Count > 4 ? strings.Skip(4).ToArray() : Array.Empty<string>();
 
         // Optional 16-bit value at offset 402
-        int? unknown23 = null;
+        int? extra = null;
         if (data.Length >= 404)
         {
-            int val = data[402] | (data[403] << 8);
+            int value = data[402] | (data[403] << 8);
             // Zero or a file shorter than 404 bytes leaves this value null.
-            if (val > 0) unknown23 = val;
+            if (value > 0) extra = value;
         }
 
-        return new ImageHeader(frameDataLength, fla1, fla2, png1, png2, unknown23, frameLabels);
+        return new ImageHeader(frameDataLength, vendor, model, product, revision, extra, frameLabels);
     }
 
     /// <summary>
@@ -118,7 +118,7 @@ public static class ImageInfoReader
                         s.EndsWith(StringCache.dkr(), StringComparison.OrdinalIgnoreCase));
 
         // Fallback entries are numbered from zero with an empty label and zero payload.
-        return (StringCache.dpa(), fallback.Select((_, i) => new ImageSymbol(i, _, StringCache.CachedString583(), 0)).ToArray());
+        return (StringCache.dpa(), fallback.Select((name, i) => new ImageSymbol(i, name, StringCache.CachedString583(), 0)).ToArray());
     }
 
     private static List<ImageSymbol> ReadCountedFrameEntries(ReadOnlySpan<byte> data)
@@ -198,12 +198,12 @@ public static class ImageInfoReader
                 continue;
             string label = slice.Length > 50 ? ReadFixedString(slice, 50, Math.Min(32, slice.Length - 50)) : StringCache.CachedString583();
             // Entries cut short before byte 90 fall back to their index as the id.
-            int act = slice.Length > 90 ? slice[90] : i;
+            int id = slice.Length > 90 ? slice[90] : i;
             int payload = 0;
             if (slice.Length >= 96)
-                payload = (int)slice[92] | (slice[93] << 8) | (slice[94] << 16) | (slice[95] << 24);
+                payload = slice[92] | (slice[93] << 8) | (slice[94] << 16) | (slice[95] << 24);
 
-            list.Add(new ImageSymbol(act, symbol, label, payload));
+            list.Add(new ImageSymbol(id, symbol, label, payload));
         }
 
         return list;
@@ -228,9 +228,9 @@ public static class ImageInfoReader
         {
             int id = BitConverter.ToInt32(data.Slice(p, 4));
             string symbol = ReadFixedString(data.Slice(p + 4, 64), 0, 64);
-            int flag = BitConverter.ToInt32(data.Slice(p + 68, 4));
+            int payload = BitConverter.ToInt32(data.Slice(p + 68, 4));
             if (!string.IsNullOrWhiteSpace(symbol))
-                list.Add(new ImageSymbol(id, symbol, StringCache.CachedString583(), flag));
+                list.Add(new ImageSymbol(id, symbol, StringCache.CachedString583(), payload));
         }
 
         return list;
