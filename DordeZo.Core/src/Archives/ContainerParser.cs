@@ -50,9 +50,9 @@ public static class ContainerParser
     /// <summary>
     /// Finds the first kind-1 entry code other than 0 or 255, optionally limited to the preferred codes.
     /// </summary>
-    public static byte? FindPreferredCode(ContainerFile dat, IReadOnlySet<byte>? preferredCodes = null)
+    public static byte? FindPreferredCode(ContainerFile container, IReadOnlySet<byte>? preferredCodes = null)
     {
-        foreach (ContainerEntry entry in dat.GetEntries())
+        foreach (ContainerEntry entry in container.GetEntries())
         {
             // Only entries of kind 1 count as single-byte codes; 0x00 and
             // 0xFF are skipped as fillers.

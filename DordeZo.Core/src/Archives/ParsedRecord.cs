@@ -6,8 +6,8 @@ namespace Archives;
 /// </summary>
 public sealed class ParsedRecord
 {
-    private byte? flag;
-    private IReadOnlyList<byte> payload = [];
+    private byte? code;
+    private IReadOnlyList<byte> declaredCodes = [];
     private IReadOnlyDictionary<int, ChunkInfo> chunks = new Dictionary<int, ChunkInfo>();
     private IReadOnlyDictionary<string, object> attributes = new Dictionary<string, object>();
 
@@ -61,12 +61,12 @@ public sealed class ParsedRecord
     /// </summary>
     public void SetFlag(byte? value)
     {
-        flag = value;
+        code = value;
     }
 
     public byte? GetFlag()
     {
-        return flag;
+        return code;
     }
 
     /// <summary>
@@ -74,12 +74,12 @@ public sealed class ParsedRecord
     /// </summary>
     public void SetPayload(IReadOnlyList<byte> value)
     {
-        payload = value;
+        declaredCodes = value;
     }
 
     public IReadOnlyList<byte> GetPayload()
     {
-        return payload;
+        return declaredCodes;
     }
 
     /// <summary>
