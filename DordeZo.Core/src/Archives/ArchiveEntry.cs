@@ -3,9 +3,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using App.Strings;
-using static System.String;
-
-#pragma warning disable 696
 
 namespace Archives
 {

@@ -1,7 +1,6 @@
 namespace Archives
 {
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Load failure. The two-argument form keeps the underlying cause as InnerException.

@@ -1,4 +1,5 @@
 using Binary.Decoding;
+using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
 
 namespace Archives
@@ -12,9 +13,9 @@ namespace Archives
         /// </summary>
         private readonly ContainerFile _request;
         private readonly ChannelBase _options;
-        private readonly Microsoft.Extensions.Logging.ILogger _logger;
+        private readonly ILogger _logger;
 
-        public OperationContext(ContainerFile request, ChannelBase options, Microsoft.Extensions.Logging.ILogger logger)
+        public OperationContext(ContainerFile request, ChannelBase options, ILogger logger)
         {
             _request = request;
             _options = options;
@@ -31,7 +32,7 @@ namespace Archives
             return _options;
         }
 
-        public Microsoft.Extensions.Logging.ILogger GetLogger()
+        public ILogger GetLogger()
         {
             return _logger;
         }
