@@ -6,6 +6,7 @@ using App.Strings;
 using Binary.Decoding;
 using DordeZo.Core.J2534;
 using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
 
 namespace Archives;
 
@@ -61,7 +62,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         ILogger<J2534Device>? logger = null,
         bool padShortMessages = false)
     {
-        _logger = logger ?? Microsoft.Extensions.Logging.Abstractions.NullLogger<J2534Device>.Instance;
+        _logger = logger ?? NullLogger<J2534Device>.Instance;
         _isFd = isFd;
         _padShortMessages = padShortMessages;
 
@@ -71,7 +72,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
             throw new FileNotFoundException(StringCache.TransportMissingMessage() + transportPath, transportPath);
 
         _transport = new NativeLibraryHandle();
-        _transport.AssignHandle(System.Runtime.InteropServices.NativeLibrary.Load(transportPath));
+        _transport.AssignHandle(NativeLibrary.Load(transportPath));
 
         // Every export is resolved here. A missing export throws during construction rather than
         // at first use.
@@ -283,7 +284,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         int len = (int)msg.DataSize - 4;
         if (len <= 0) return J2534Result<PassThruMessage>.Success(new PassThruMessage(Array.Empty<byte>(), inFlight));
         var data = new byte[len];
-        System.Array.Copy(msg.Data, 4, data, 0, len);
+        Array.Copy(msg.Data, 4, data, 0, len);
         return J2534Result<PassThruMessage>.Success(new PassThruMessage(data, inFlight));
     }
 
@@ -292,7 +293,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// </summary>
     private static J2534Result<PassThruMessage> ExtractRaw(PassThruMsg msg, uint inFlight)
     {
-        var full = new byte[(int)msg.DataSize]; System.Array.Copy(msg.Data, full, (long)msg.DataSize);
+        var full = new byte[(int)msg.DataSize]; Array.Copy(msg.Data, full, msg.DataSize);
         return J2534Result<PassThruMessage>.Success(new PassThruMessage(full, inFlight));
     }
 
@@ -456,12 +457,12 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         // of 8 bytes or more are sent at their own length.
         if (_padShortMessages && protocol == ProtocolId.Can && payload.Length > 0 && payload.Length < 8)
         {
-            System.Array.Copy(payload, msg.Data, payload.Length);
+            Array.Copy(payload, msg.Data, payload.Length);
             msg.DataSize = 8u;
         }
         else
         {
-            System.Array.Copy(payload, msg.Data, payload.Length);
+            Array.Copy(payload, msg.Data, payload.Length);
             msg.DataSize = (uint)payload.Length;
         }
         var count = 1u;
@@ -471,7 +472,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// <summary>
     /// The handle is used raw, so this must run only while _transport is still open.
     /// </summary>
-    private T GetDelegate<T>(string n) where T : Delegate => Marshal.GetDelegateForFunctionPointer<T>(System.Runtime.InteropServices.NativeLibrary.GetExport(_transport.DangerousGetHandle(), n));
+    private T GetDelegate<T>(string n) where T : Delegate => Marshal.GetDelegateForFunctionPointer<T>(NativeLibrary.GetExport(_transport.DangerousGetHandle(), n));
     private static CallResult ToResult(int s) { var status = (ReturnCode)s; return status == ReturnCode.NoError ? CallResult.Success() : CallResult.Failure(status); }
     /// <summary>
     /// Repeat calls do nothing. After disposal, the delegates point into an unloaded library and
