@@ -426,7 +426,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         var cfg = new SConfig(j2534Param, value); var list = new SConfigList { NumOfParams = 1, ConfigPtr = (IntPtr)(&cfg) };
         var data = (IntPtr)(&list); var ret = IntPtr.Zero;
         // 2 is the J2534 SET_CONFIG ioctl.
-        var rc = _ioctl(channelId, 2, data, ret);
+        var rc = _ioctl(channelId, (uint)IoctlId.SET_CONFIG, data, ret);
         var status = (ReturnCode)rc;
         _logger.LogDebug(StringCache.SetConfigLogMessage(), param, value, j2534Param, GetDeviceState(), status);
         return ToResult(rc);
@@ -444,7 +444,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     public unsafe J2534Result<double> ReadVBattResult(uint channelId)
     {
         uint mv = 0; var ret = (IntPtr)(&mv);
-        var rc = (ReturnCode)_ioctl(channelId, 3, IntPtr.Zero, ret);
+        var rc = (ReturnCode)_ioctl(channelId, (uint)IoctlId.READ_VBATT, IntPtr.Zero, ret);
         return rc == ReturnCode.NoError ? J2534Result<double>.Success(mv / 1000.0) : J2534Result<double>.Failure(rc);
     }
 
