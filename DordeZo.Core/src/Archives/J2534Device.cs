@@ -47,9 +47,9 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
 
     public ChannelState ApiVersion => _deviceState;
 
-    private byte[] _normalMask = new byte[4];
+    private byte[] _normalFullId = new byte[4];
     private byte[] _normalPattern = new byte[4];
-    private byte[] _flowControlMask = new byte[4];
+    private byte[] _flowControlFullId = new byte[4];
     private byte[] _flowControlPattern = new byte[4];
     private int _normalFilterSize = 4;
     private int _flowControlFilterSize = 4;
@@ -100,15 +100,15 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// </summary>
     public void SetIds(uint deviceId, uint connectId)
     {
-        var (deviceBytes, deviceMask, deviceSize) = BuildIdTuple(deviceId & 0x1FFFFFFFu);
-        var (connectBytes, connectMask, connectSize) = BuildIdTuple(connectId & 0x1FFFFFFFu);
+        var (deviceBytes, deviceFullId, deviceSize) = BuildIdTuple(deviceId & 0x1FFFFFFFu);
+        var (connectBytes, connectFullId, connectSize) = BuildIdTuple(connectId & 0x1FFFFFFFu);
         _sourceId = deviceId & 0x1FFFFFFFu;
         _destinationId = connectId & 0x1FFFFFFFu;
         _normalPattern = deviceBytes;
-        _normalMask = deviceMask;
+        _normalFullId = deviceFullId;
         _normalFilterSize = deviceSize;
         _flowControlPattern = connectBytes;
-        _flowControlMask = connectMask;
+        _flowControlFullId = connectFullId;
         _flowControlFilterSize = connectSize;
     }
 
@@ -117,7 +117,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// header, otherwise 4 bytes. For example, 0x7E0 on FD gives header {07 E0}, full {00 00 07 E0}
     /// and size 2. The second element is always the full 4-byte ID.
     /// </summary>
-    private (byte[] Header, byte[] Mask, int Size) BuildIdTuple(uint id)
+    private (byte[] Header, byte[] FullId, int Size) BuildIdTuple(uint id)
     {
         var clean = Math.Max(0u, id & 0x1FFFFFFFu);
         bool compact = _isFd && clean <= 0x7FF;
@@ -182,9 +182,9 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
 
     public CallResult Close(uint deviceId)
     {
-        var s = _close(deviceId);
-        _logger.LogDebug(StringCache.CloseLogMessage(), deviceId, (ReturnCode)s);
-        return ToResult(s);
+        var rc = _close(deviceId);
+        _logger.LogDebug(StringCache.CloseLogMessage(), deviceId, (ReturnCode)rc);
+        return ToResult(rc);
     }
 
     /// <summary>
@@ -198,8 +198,8 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         var buf2 = Marshal.AllocHGlobal(80);
         try
         {
-            var s = (ReturnCode)_readVersion(deviceId, buf0, buf1, buf2);
-            if (s != ReturnCode.NoError) return J2534Result<VersionInfo>.Failure(s);
+            var rc = (ReturnCode)_readVersion(deviceId, buf0, buf1, buf2);
+            if (rc != ReturnCode.NoError) return J2534Result<VersionInfo>.Failure(rc);
             string fw = Marshal.PtrToStringAnsi(buf0) ?? StringCache.CachedString583(), api = Marshal.PtrToStringAnsi(buf1) ?? StringCache.CachedString583(), dll = Marshal.PtrToStringAnsi(buf2) ?? StringCache.CachedString583();
             return J2534Result<VersionInfo>.Success(new VersionInfo(fw, api, dll));
         }
@@ -219,9 +219,9 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
 
     public CallResult Disconnect(uint connectId)
     {
-        var s = _disconnect(connectId);
-        _logger.LogDebug(StringCache.DisconnectLogMessage(), connectId, (ReturnCode)s);
-        return ToResult(s);
+        var rc = _disconnect(connectId);
+        _logger.LogDebug(StringCache.DisconnectLogMessage(), connectId, (ReturnCode)rc);
+        return ToResult(rc);
     }
 
     public J2534Result<PassThruMessage> ReadMsgs(uint channelId, ProtocolId protocol, uint count = 1, uint timeoutMs = 100) =>
@@ -363,7 +363,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         fc.DataSize = (uint)filterSize;
 
         byte[] fullMask;
-        int maskOffset;
+        int idOffset;
         // With a 4-byte filter and a 2-byte source ID, the mask 00 00 FF FF compares only the low
         // 16 bits. A 4-byte ID uses a full 29-bit-wide match.
         if (filterSize == 4)
@@ -380,12 +380,12 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
 
         // For smaller sizes the data is taken from the tail of the 4-byte big-endian ID. For
         // example, size 2 gives offset 2, so bytes 2 and 3 are used.
-        maskOffset = 4 - filterSize;
+        idOffset = 4 - filterSize;
         for (int i = 0; i < filterSize; i++)
         {
             mask.Data[i] = fullMask[i];
-            pat.Data[i] = _normalMask[filterSize == 4 ? i : maskOffset + i];
-            fc.Data[i] = _flowControlMask[filterSize == 4 ? i : maskOffset + i];
+            pat.Data[i] = _normalFullId[filterSize == 4 ? i : idOffset + i];
+            fc.Data[i] = _flowControlFullId[filterSize == 4 ? i : idOffset + i];
         }
 
         // Filter type 3 is the J2534 flow-control filter, which needs mask, pattern and
@@ -435,7 +435,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// <summary>
     /// Returns 0 on failure after logging a warning, so 0 V and an error look the same here.
     /// </summary>
-    public double ReadVBatt(uint channelId) { var r = ReadVBattResult(channelId); if (!r.IsSuccess) _logger.LogWarning(StringCache.ReadVBattFailedLogMessage(), r.Code); return r.IsSuccess ? r.Value : 0; }
+    public double ReadVBatt(uint channelId) { var result = ReadVBattResult(channelId); if (!result.IsSuccess) _logger.LogWarning(StringCache.ReadVBattFailedLogMessage(), result.Code); return result.IsSuccess ? result.Value : 0; }
 
     /// <summary>
     /// 3 is the J2534 READ_VBATT ioctl. The driver writes millivolts into mv; for example, 12600
@@ -472,25 +472,25 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     /// <summary>
     /// The handle is used raw, so this must run only while _transport is still open.
     /// </summary>
-    private T GetDelegate<T>(string n) where T : Delegate => Marshal.GetDelegateForFunctionPointer<T>(NativeLibrary.GetExport(_transport.DangerousGetHandle(), n));
-    private static CallResult ToResult(int s) { var status = (ReturnCode)s; return status == ReturnCode.NoError ? CallResult.Success() : CallResult.Failure(status); }
+    private T GetDelegate<T>(string exportName) where T : Delegate => Marshal.GetDelegateForFunctionPointer<T>(NativeLibrary.GetExport(_transport.DangerousGetHandle(), exportName));
+    private static CallResult ToResult(int rc) { var status = (ReturnCode)rc; return status == ReturnCode.NoError ? CallResult.Success() : CallResult.Failure(status); }
     /// <summary>
     /// Repeat calls do nothing. After disposal, the delegates point into an unloaded library and
     /// must not be called.
     /// </summary>
     public void Dispose() { if (_disposed) return; _disposed = true; _transport.Dispose(); }
 
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int OpenDelegate(IntPtr p, out uint d);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int CloseDelegate(uint d);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int ConnectDelegate(uint d, uint p, uint f, uint b, out uint c);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int DisconnectDelegate(uint c);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int ReadMsgsDelegate(uint c, ref PassThruMsg m, ref uint n, uint t);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int WriteMsgsDelegate(uint c, ref PassThruMsg m, ref uint n, uint t);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StartPeriodicMsgDelegate(uint c, ref PassThruMsg m, out uint id, uint interval);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StopPeriodicMsgDelegate(uint c, uint id);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StartMsgFilterDelegate(uint c, uint ty, ref PassThruMsg m, ref PassThruMsg p, ref PassThruMsg f, out uint id);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int IoctlDelegate(uint c, uint a, IntPtr i, IntPtr o);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int OpenDelegate(IntPtr name, out uint deviceId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int CloseDelegate(uint deviceId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int ConnectDelegate(uint deviceId, uint protocolId, uint flags, uint baudRate, out uint channelId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int DisconnectDelegate(uint channelId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int ReadMsgsDelegate(uint channelId, ref PassThruMsg msg, ref uint numMsgs, uint timeout);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int WriteMsgsDelegate(uint channelId, ref PassThruMsg msg, ref uint numMsgs, uint timeout);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StartPeriodicMsgDelegate(uint channelId, ref PassThruMsg msg, out uint msgId, uint interval);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StopPeriodicMsgDelegate(uint channelId, uint msgId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StartMsgFilterDelegate(uint channelId, uint filterType, ref PassThruMsg mask, ref PassThruMsg pattern, ref PassThruMsg flowControl, out uint filterId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int IoctlDelegate(uint channelId, uint ioctlId, IntPtr input, IntPtr output);
     [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int ReadVersionDelegate(uint id, IntPtr f, IntPtr a, IntPtr d);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StartPassFilterDelegate(uint c, uint ty, ref PassThruMsg m, ref PassThruMsg p, IntPtr f, out uint id);
-    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StopMsgFilterDelegate(uint c, uint filterId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StartPassFilterDelegate(uint channelId, uint filterType, ref PassThruMsg mask, ref PassThruMsg pattern, IntPtr flowControl, out uint filterId);
+    [UnmanagedFunctionPointer(CallingConvention.StdCall)] private delegate int StopMsgFilterDelegate(uint channelId, uint filterId);
 }
