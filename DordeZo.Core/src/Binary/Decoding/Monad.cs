@@ -57,16 +57,16 @@ public readonly struct CallResult(ReturnCode code, bool isSuccess) : IEquatable<
     => (EqualityComparer<ReturnCode>.Default.GetHashCode(Code) * -1521134295) +
        EqualityComparer<bool>.Default.GetHashCode(IsSuccess);
 
-  public override bool Equals(object? a) => a is CallResult b && Equals(b);
+  public override bool Equals(object? obj) => obj is CallResult other && Equals(other);
 
   /// <summary>
   /// Both code and flag must match, so Failure(ReturnCode.NoError) does not equal Success().
   /// </summary>
-  public bool Equals(CallResult b)
-    => EqualityComparer<ReturnCode>.Default.Equals(Code, b.Code) &&
-       EqualityComparer<bool>.Default.Equals(IsSuccess, b.IsSuccess);
+  public bool Equals(CallResult other)
+    => EqualityComparer<ReturnCode>.Default.Equals(Code, other.Code) &&
+       EqualityComparer<bool>.Default.Equals(IsSuccess, other.IsSuccess);
 
-  public void Deconstruct(out ReturnCode a0, out bool a1) => (a0, a1) = (Code, IsSuccess);
+  public void Deconstruct(out ReturnCode code, out bool isSuccess) => (code, isSuccess) = (Code, IsSuccess);
 }
 
 /// <summary>貯蔵 both status and successful value.</summary>
@@ -125,15 +125,15 @@ public readonly struct J2534Result<T>(ReturnCode code, bool isSuccess, T value) 
          EqualityComparer<bool>.Default.GetHashCode(IsSuccess)) * -1521134295) +
        EqualityComparer<T>.Default.GetHashCode(Value!);
 
-  public override bool Equals(object? a) => a is J2534Result<T> b && Equals(b);
+  public override bool Equals(object? obj) => obj is J2534Result<T> other && Equals(other);
 
   /// <summary>
   /// For reference types without their own equality, Value is compared by reference.
   /// </summary>
-  public bool Equals(J2534Result<T> b)
-    => EqualityComparer<ReturnCode>.Default.Equals(Code, b.Code) &&
-       EqualityComparer<bool>.Default.Equals(IsSuccess, b.IsSuccess) &&
-       EqualityComparer<T>.Default.Equals(Value, b.Value);
+  public bool Equals(J2534Result<T> other)
+    => EqualityComparer<ReturnCode>.Default.Equals(Code, other.Code) &&
+       EqualityComparer<bool>.Default.Equals(IsSuccess, other.IsSuccess) &&
+       EqualityComparer<T>.Default.Equals(Value, other.Value);
 
-  public void Deconstruct(out ReturnCode a0, out bool a1, out T a2) => (a0, a1, a2) = (Code, IsSuccess, Value);
+  public void Deconstruct(out ReturnCode code, out bool isSuccess, out T value) => (code, isSuccess, value) = (Code, IsSuccess, Value);
 }
