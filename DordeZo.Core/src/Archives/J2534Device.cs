@@ -425,7 +425,6 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
         // synchronous ioctl call below.
         var cfg = new SConfig(j2534Param, value); var list = new SConfigList { NumOfParams = 1, ConfigPtr = (IntPtr)(&cfg) };
         var data = (IntPtr)(&list); var ret = IntPtr.Zero;
-        // 2 is the J2534 SET_CONFIG ioctl.
         var rc = _ioctl(channelId, (uint)IoctlId.SET_CONFIG, data, ret);
         var status = (ReturnCode)rc;
         _logger.LogDebug(StringCache.SetConfigLogMessage(), param, value, j2534Param, GetDeviceState(), status);
@@ -438,8 +437,7 @@ public sealed class J2534Device : IJ2534Interface, IDisposable
     public double ReadVBatt(uint channelId) { var result = ReadVBattResult(channelId); if (!result.IsSuccess) _logger.LogWarning(StringCache.ReadVBattFailedLogMessage(), result.Code); return result.IsSuccess ? result.Value : 0; }
 
     /// <summary>
-    /// 3 is the J2534 READ_VBATT ioctl. The driver writes millivolts into mv; for example, 12600
-    /// becomes 12.6 volts.
+    /// The driver writes millivolts into mv; for example, 12600 becomes 12.6 volts.
     /// </summary>
     public unsafe J2534Result<double> ReadVBattResult(uint channelId)
     {

@@ -219,22 +219,22 @@ public sealed class LoggingJ2534Interface(IJ2534Interface inner, ILogger logger)
         return _inner.StopPeriodicMsg(channelId, filter);
     }
 
-    public CallResult StartMsgFilter(uint channelId, ProtocolId flterProtocol, TxFlags txFlags)
+    public CallResult StartMsgFilter(uint channelId, ProtocolId protocol, TxFlags txFlags)
     {
         _logger.LogDebug("StartFilter [Ch={ChannelId}, Protocol={Protocol}]", 
-            channelId, flterProtocol);
+            channelId, protocol);
             
-        CallResult result = _inner.StartMsgFilter(channelId, flterProtocol, txFlags);
+        CallResult result = _inner.StartMsgFilter(channelId, protocol, txFlags);
         LogResult("StartMsgFilter", result);
         return result;
     }
 
-    public J2534Result<uint> StartMsgFilterEx(uint channelId, ProtocolId flterProtocol, TxFlags txFlags)
+    public J2534Result<uint> StartMsgFilterEx(uint channelId, ProtocolId protocol, TxFlags txFlags)
     {
         _logger.LogDebug("StartFilterEx [Ch={ChannelId}, Protocol={Protocol}]", 
-            channelId, flterProtocol);
+            channelId, protocol);
             
-        J2534Result<uint> result = _inner.StartMsgFilterEx(channelId, flterProtocol, txFlags);
+        J2534Result<uint> result = _inner.StartMsgFilterEx(channelId, protocol, txFlags);
         
         if (result.IsSuccess)
             _logger.LogDebug("Filter started: Id={FilterId}", result.Value);

@@ -6,8 +6,8 @@ using App.Strings;
 
 namespace Binary.Decoding;
 
-/// <summary>貯蔵 status as a value.</summary>
-/// <param name="code">The diagnostics.</param>
+/// <summary>Holds a status as a value.</summary>
+/// <param name="code">The return code.</param>
 /// <param name="isSuccess">True iff indicating success such that this status should NOT indicate an error.</param>
 public readonly struct CallResult(ReturnCode code, bool isSuccess) : IEquatable<CallResult> {
   /// <summary>
@@ -19,7 +19,7 @@ public readonly struct CallResult(ReturnCode code, bool isSuccess) : IEquatable<
 
   public static CallResult Success() => new(ReturnCode.NoError, true);
 
-  /// <summary>貯蔵 a monad as an error status.</summary>
+  /// <summary>Makes a result that holds an error status.</summary>
   public static CallResult Failure(ReturnCode code) => new(code, false);
 
   public void EnsureSuccess(string message = "") {
@@ -69,7 +69,7 @@ public readonly struct CallResult(ReturnCode code, bool isSuccess) : IEquatable<
   public void Deconstruct(out ReturnCode code, out bool isSuccess) => (code, isSuccess) = (Code, IsSuccess);
 }
 
-/// <summary>貯蔵 both status and successful value.</summary>
+/// <summary>Holds both status and successful value.</summary>
 public readonly struct J2534Result<T>(ReturnCode code, bool isSuccess, T value) : IEquatable<J2534Result<T>> {
   public ReturnCode Code { get; init; } = code;
   public bool IsSuccess { get; init; } = isSuccess;
